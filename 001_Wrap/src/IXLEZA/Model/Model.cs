@@ -1,0 +1,8 @@
+using GLSharp;
+
+
+namespace IXLEZA
+{
+    public delegate void ModelEventHandler(Model sender);
+
+}

@@ -1,0 +1,25 @@
+using System;
+namespace GL
+{
+    [Flags]
+    public enum MapTarget : uint {
+        MAP1_COLOR_4 = 3472,
+        MAP1_INDEX = 3473,
+        MAP1_NORMAL = 3474,
+        MAP1_TEXTURE_COORD_1 = 3475,
+        MAP1_TEXTURE_COORD_2 = 3476,
+        MAP1_TEXTURE_COORD_3 = 3477,
+        MAP1_TEXTURE_COORD_4 = 3478,
+        MAP1_VERTEX_3 = 3479,
+        MAP1_VERTEX_4 = 3480,
+        MAP2_COLOR_4 = 3504,
+        MAP2_INDEX = 3505,
+        MAP2_NORMAL = 3506,
+        MAP2_TEXTURE_COORD_1 = 3507,
+        MAP2_TEXTURE_COORD_2 = 3508,
+        MAP2_TEXTURE_COORD_3 = 3509,
+        MAP2_TEXTURE_COORD_4 = 3510,
+        MAP2_VERTEX_3 = 3511,
+        MAP2_VERTEX_4 = 3512,
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+namespace GL
+{
+    [Flags]
+    public enum PolygonFace : uint {
+        FRONT = 1028,
+        BACK = 1029,
+        FRONT_AND_BACK = 1032,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+namespace GL
+{
+    [Flags]
+    public enum TexCoordPointerType : uint {
+        SHORT = 5122,
+        INT = 5124,
+        FLOAT = 5126,
+        DOUBLE = 5130,
+    }
+}

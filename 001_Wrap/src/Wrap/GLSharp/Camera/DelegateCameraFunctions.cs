@@ -1,0 +1,5 @@
+namespace GLSharp
+{
+    public delegate void CameraEvent(Camera sender);
+
+}

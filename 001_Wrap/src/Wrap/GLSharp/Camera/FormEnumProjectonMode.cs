@@ -1,0 +1,7 @@
+namespace GLSharp
+{
+    public enum ProjectionMode{
+        Perspective = 0,
+        Ortho = 1
+    }
+}

@@ -1,0 +1,9 @@
+namespace GLSharp
+{
+    public enum LightType
+    {
+        LightPoint = 0,
+        SpotLight = 1,
+        DirectionalLight = 2
+    }
+}

@@ -1,0 +1,12 @@
+using System;
+
+
+namespace GLU
+{
+    [Flags]
+    public enum NurbsCallbackType : int
+    {
+        ERROR = 100103,
+    }
+
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace WGL
+{
+	/// <summary>
+	/// Glyph metrics
+	/// </summary>
+	public struct Glyphmetrics
+	{
+		/// <summary>Width of grid fit.</summary>
+		public int blackBoxX;
+		/// <summary>Height of grid fit.</summary>
+		public int blackBoxY;
+		/// <summary>Origin of grid fit.</summary>
+		[MarshalAs(UnmanagedType.Struct)]
+		public POINTFX glyphOrigin;
+		/// <summary>X incremental.</summary>
+		public Int16 cellIncX;
+		/// <summary>Y incremental.</summary>
+		public Int16 cellIncY;		
+	}
+}

@@ -1,0 +1,431 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Windows.Forms;
+
+using GLSharp;
+using IXLEZA;
+
+namespace MQOString
+{
+	public partial class StringMQOBuilder : Form
+	{
+		private static class FileIO
+		{
+			private const string DocumentHeaderNote = "String MQObject Builder Document";
+			private const string DocumentFromatVersion = "Format 1.0";
+			private const string DocumentRegionBeginWord = "{";
+			private const string DocumentRegionEndWord = "}";
+
+			private enum DocumentRegion
+			{
+				None,
+				Material,
+				Layout,
+				RTF,
+				View,
+			}
+
+			private enum ViewParams
+			{
+				BGColor,
+				CameraPosition,
+				CameraUp,
+				LightDirectoin,
+			}
+
+			private enum TextModelParams
+			{
+				Extrusion,
+				NumCueveSplit,
+				Layout,
+				CharSpace,
+				LineSpace,
+				Vertical,
+			}
+
+			public static void Save(StringMQOBuilder form, string filePath)
+			{
+				StreamWriter sr = null;
+
+				try
+				{
+					sr = new StreamWriter(filePath, false, System.Text.Encoding.Default);
+					sr.WriteLine(DocumentHeaderNote);
+					sr.WriteLine(DocumentFromatVersion);
+					sr.WriteLine();
+
+					// 表示設定
+					sr.WriteLine(DocumentRegion.View.ToString());
+					sr.WriteLine(DocumentRegionBeginWord);
+					float[] bgColor = form.modelView.ClearColor;
+					sr.WriteLine("{0} {1} {2} {3}", ViewParams.BGColor.ToString(), bgColor[0], bgColor[1], bgColor[2]);
+					float[] camPos = form.modelView.cam.position;
+					float[] camUp = form.modelView.cam.up;
+					sr.WriteLine("{0} {1} {2} {3}", ViewParams.CameraPosition.ToString(), camPos[0], camPos[1], camPos[2]);
+					sr.WriteLine("{0} {1} {2} {3}", ViewParams.CameraUp.ToString(), camUp[0], camUp[1], camUp[2]);
+					float[] lightDir = form.modelView.light0.direction;
+					sr.WriteLine("{0} {1} {2} {3}", ViewParams.LightDirectoin.ToString(), lightDir[0], lightDir[1], lightDir[2]);
+					sr.WriteLine(DocumentRegionEndWord);
+
+					// マテリアル設定
+					sr.WriteLine(DocumentRegion.Material.ToString());
+					sr.WriteLine(DocumentRegionBeginWord);
+					StringMQOBuilder.FileIO.WriteLineMaterial(sr, form.material, form.material.name);
+					sr.WriteLine(DocumentRegionEndWord);
+
+					// テキスト本文
+					sr.WriteLine(DocumentRegion.RTF.ToString());
+					sr.WriteLine(DocumentRegionBeginWord);
+					sr.Write(form.rtfText);
+					sr.WriteLine(DocumentRegionEndWord);
+
+					// テキスト設定
+					sr.WriteLine(DocumentRegion.Layout);
+					sr.WriteLine(DocumentRegionBeginWord);
+					sr.WriteLine("{0} {1}", TextModelParams.Layout, form.layout);
+					sr.WriteLine("{0} {1}", TextModelParams.CharSpace, form.charSpace);
+					sr.WriteLine("{0} {1}", TextModelParams.LineSpace, form.lineSpace);
+					sr.WriteLine("{0} {1}", TextModelParams.Extrusion, form.extrusion);
+					sr.WriteLine("{0} {1}", TextModelParams.NumCueveSplit, form.numCurveSplit);
+					sr.WriteLine("{0} {1}", TextModelParams.Vertical, form.textVertical);
+					sr.WriteLine(DocumentRegionEndWord);
+				}
+				catch (Exception e)
+				{
+					throw e;
+				}
+				finally
+				{
+					if (sr != null)
+					{
+						sr.Close();
+					}
+				}
+			}
+
+			private static void WriteLineMaterial(StreamWriter sw, Material mat, string materialName)
+			{
+				sw.Write("{0} col({1} {2} {3} {4}) dif({5}) amb({6}) emi({7}) spc({8}) power({9})",
+					"\"" + materialName + "\"", mat.Color[0], mat.Color[1], mat.Color[2], mat.Color[3],
+					mat.DiffuseRate, mat.AmbientRate, mat.EmissionRate, mat.SpecularRate, mat.shininess);
+
+				if (mat.texture != null)
+				{
+					string texImageFilePath = null;
+					if (mat.texture.ImageFilePath != null)
+					{
+						texImageFilePath = mat.texture.ImageFilePath;
+						sw.Write(" tex(\"{0}\")\r\n", texImageFilePath);
+					}
+				}
+				else
+				{
+					sw.Write("\r\n");
+				}
+			}
+
+			public static void Load(StringMQOBuilder form, string filePath)
+			{
+				if (!File.Exists(filePath))
+				{
+					throw new FileNotFoundException("ファイルが見つかりません。", filePath);
+				}
+
+				Stack<DocumentRegion> regionStack = new Stack<DocumentRegion>();
+				regionStack.Push(DocumentRegion.None);
+
+				StreamReader sr = null;
+
+				try
+				{
+					sr = new StreamReader(filePath, System.Text.Encoding.Default);
+
+					string buf = null;
+					string[] bufArr = null;
+
+					// ヘッダー
+					buf = sr.ReadLine().Trim();
+					if (buf != DocumentHeaderNote)
+					{
+						throw new FileLoadException("指定されたファイルは有効なファイルではありません。");
+					}
+					buf = sr.ReadLine().Trim();
+					bufArr = buf.Split(' ');
+					float docVersion = float.Parse(bufArr[1]);
+
+					// 空白行
+					sr.ReadLine();
+
+					while ((buf = sr.ReadLine()) != null)
+					{
+						buf = buf.Trim();
+						if (buf == DocumentRegion.Layout.ToString())
+						{
+							regionStack.Push(DocumentRegion.Layout);
+						}
+						else if (buf == DocumentRegion.Material.ToString())
+						{
+							regionStack.Push(DocumentRegion.Material);
+						}
+						else if (buf == DocumentRegion.RTF.ToString())
+						{
+							regionStack.Push(DocumentRegion.RTF);
+						}
+						else if (buf == DocumentRegion.View.ToString())
+						{
+							regionStack.Push(DocumentRegion.View);
+						}
+
+						switch (regionStack.Peek())
+						{
+							case DocumentRegion.Material:
+								form.material = LoadMaterial(sr);
+								regionStack.Pop();
+								break;
+
+							case DocumentRegion.Layout:
+								LoadLayout(form, sr);
+								regionStack.Pop();
+								break;
+
+							case DocumentRegion.RTF:
+								form.rtfText = LoadRTFText(sr);
+								regionStack.Pop();
+								break;
+
+							case DocumentRegion.View:
+								LoadViewParams(form, sr);
+								regionStack.Pop();
+								break;
+
+							case DocumentRegion.None:
+								break;
+						}
+					}
+				}
+				catch (Exception e)
+				{
+					throw e;
+				}
+				finally
+				{
+					if (sr != null)
+					{
+						sr.Close();
+					}
+				}
+			}
+
+			private static void LoadViewParams(StringMQOBuilder form, StreamReader sr)
+			{
+				sr.ReadLine();
+
+				string buf = null;
+				string[] val = null;
+
+				while ((buf = sr.ReadLine().Trim()) != DocumentRegionEndWord)
+				{
+					if (buf == "")
+					{
+						continue;
+					}
+
+					val = buf.Split(' ');
+					if (val.Length < 2)
+						continue;
+
+					if (val[0] == ViewParams.BGColor.ToString())
+					{
+						form.modelView.ClearColor = new float[] { float.Parse(val[1]), float.Parse(val[2]), float.Parse(val[3]), 0f };
+					}
+
+					if (val[0] == ViewParams.CameraPosition.ToString())
+					{
+						form.modelView.cam.position = new float[] { float.Parse(val[1]), float.Parse(val[2]), float.Parse(val[3]) };
+					}
+
+					if (val[0] == ViewParams.CameraUp.ToString())
+					{
+						form.modelView.cam.up = new float[] { float.Parse(val[1]), float.Parse(val[2]), float.Parse(val[3]) };
+					}
+
+					if (val[0] == ViewParams.LightDirectoin.ToString())
+					{
+						form.modelView.light0.direction = new float[] { float.Parse(val[1]), float.Parse(val[2]), float.Parse(val[3]) };
+					}
+				}
+			}
+
+			private static Material LoadMaterial(StreamReader sr)
+			{
+				sr.ReadLine();
+				string buf = sr.ReadLine();
+
+				int s, e;
+				string val;
+				string[] valArr;
+				string name;
+				float diffuseRate, ambientRate, specularRate, emissionRate, shininess;
+				float[] color = new float[4];
+				bool vertexColor = false;
+
+				buf = buf.Trim();
+				e = buf.IndexOf('"', 1);
+				name = buf.Substring(1, e - 1);
+
+				s = buf.IndexOf("vcol(1)");
+				if (s >= 0)
+				{
+					vertexColor = true;
+					s += 7;
+				}
+				else
+				{
+					vertexColor = false;
+					s = 0;
+				}
+
+				s = buf.IndexOf("col(", s);
+				s += 4;
+				e = buf.IndexOf(")", s);
+				val = buf.Substring(s, e - s);
+				valArr = val.Split(' ');
+				for (int i = 0; i < 4; ++i)
+				{
+					color[i] = float.Parse(valArr[i]);
+				}
+
+				s = buf.IndexOf("dif(");
+				s += 4;
+				e = buf.IndexOf(")", s);
+				val = buf.Substring(s, e - s);
+				diffuseRate = float.Parse(val);
+
+				s = buf.IndexOf("amb(");
+				s += 4;
+				e = buf.IndexOf(")", s);
+				val = buf.Substring(s, e - s);
+				ambientRate = float.Parse(val);
+
+				s = buf.IndexOf("spc(");
+				s += 4;
+				e = buf.IndexOf(")", s);
+				val = buf.Substring(s, e - s);
+				specularRate = float.Parse(val);
+
+				s = buf.IndexOf("emi(");
+				s += 4;
+				e = buf.IndexOf(")", s);
+				val = buf.Substring(s, e - s);
+				emissionRate = float.Parse(val);
+
+				s = buf.IndexOf("power(");
+				s += 6;
+				e = buf.IndexOf(")", s);
+				val = buf.Substring(s, e - s);
+				shininess = float.Parse(val);
+
+				s = buf.IndexOf("tex(");
+
+				Material newMaterial;
+
+				// テクスチャ
+				if (s > 0)
+				{
+					s += 4;
+					e = buf.IndexOf(")", s);
+					val = buf.Substring(s, e - s);
+					val = val.Trim('"');
+
+					newMaterial = new Material(name,
+						color[0], color[1], color[2], color[3],
+						ambientRate, diffuseRate, specularRate, emissionRate, shininess,
+						val, true);
+
+				}
+				else
+				{
+					newMaterial = new Material(name,
+						color[0], color[1], color[2], color[3],
+						ambientRate, diffuseRate, specularRate, emissionRate, shininess);
+				}
+
+				newMaterial.vertexColor = vertexColor;
+
+				sr.ReadLine();
+
+				return newMaterial;
+			}
+
+			private static string LoadRTFText(StreamReader sr)
+			{
+				sr.ReadLine();
+
+				string buf = null;
+				string rtfText = null;
+
+				buf = sr.ReadLine();
+				if (buf.Trim() == DocumentRegionEndWord)
+				{
+					return "";
+				}
+
+				rtfText = buf;
+				while ((buf = sr.ReadLine()) != DocumentRegionEndWord)
+				{
+					rtfText = rtfText + "\r\n" + buf;
+				}
+
+				return rtfText;
+			}
+
+			private static void LoadLayout(StringMQOBuilder form, StreamReader sr)
+			{
+				sr.ReadLine();
+
+				string buf = null;
+				string[] bufArr = null;
+
+				while ((buf = sr.ReadLine().Trim()) != DocumentRegionEndWord)
+				{
+					if (buf == "")
+					{
+						continue;
+					}
+
+					bufArr = buf.Split(' ');
+					if (bufArr.Length < 2)
+						continue;
+
+					if (bufArr[0] == TextModelParams.Layout.ToString())
+					{
+						form.layout = (TextLayout)Enum.Parse(typeof(TextLayout), bufArr[1]);
+					}
+					else if (bufArr[0] == TextModelParams.CharSpace.ToString())
+					{
+						form.charSpace = float.Parse(bufArr[1]);
+					}
+					else if (bufArr[0] == TextModelParams.LineSpace.ToString())
+					{
+						form.lineSpace = float.Parse(bufArr[1]);
+					}
+					else if (bufArr[0] == TextModelParams.Extrusion.ToString())
+					{
+						form.extrusion = float.Parse(bufArr[1]);
+					}
+					else if (bufArr[0] == TextModelParams.NumCueveSplit.ToString())
+					{
+						form.numCurveSplit = int.Parse(bufArr[1]);
+					}
+					else if (bufArr[0] == TextModelParams.Vertical.ToString())
+					{
+						form.textVertical = bool.Parse(bufArr[1]);
+					}
+				}
+			}
+		}
+	}
+}
