@@ -279,7 +279,7 @@ namespace GLSharp
 			byte[] imageByteArray = new byte[width * height * 4];
 			bmp.RotateFlip(RotateFlipType.Rotate180FlipX);
 			BitmapData bmpdata = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly,
-				PixelFormat.Format32bppArgb);
+				System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
 			Marshal.Copy(bmpdata.Scan0, imageByteArray, 0, imageByteArray.Length); 
 			bmp.UnlockBits(bmpdata);
@@ -351,12 +351,12 @@ namespace GLSharp
             if (format == TexPixelFormat.RGBA)
             {
                 bmpdata = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.WriteOnly,
-                    PixelFormat.Format32bppArgb);
+                    System.Drawing.Imaging.PixelFormat.Format32bppArgb);
             }
             else if (format == TexPixelFormat.RGB)
             {
                 bmpdata = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.WriteOnly,
-                    PixelFormat.Format24bppRgb);
+                    System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             }
             Marshal.Copy(imageByteArray, 0, bmpdata.Scan0, imageByteArray.Length);

@@ -1,5 +1,4 @@
 using System; 
-using GL = GLSharp.GL;
 using GLSharp;
 using System.Runtime.CompilerServices;
 

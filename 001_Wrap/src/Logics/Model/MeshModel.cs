@@ -1136,6 +1136,14 @@ namespace IXLEZA
             finally { if (sw != null) sw.Close(); }
         }
 
+        private static void WriteMaterials(StreamWriter sw, List<GLSharp.Material> materials, string saveFilePath, bool genTexImageFile)
+        {
+            for (int i = 0; i < materials.Count; i++)
+            {
+                WriteMaterial(sw, materials[i], materials[i].name, saveFilePath, genTexImageFile);
+            }
+        }
+
         private static void WriteMaterial(StreamWriter sw, GLSharp.Material mat, string materialName, string saveFilePath, bool genTexImageFile)
         {            
             sw.Write("\t{0} col({1} {2} {3} {4}) dif({5}) amb({6}) emi({7}) spc({8}) power({9})", "\"" + materialName + "\"", mat.Color[0], mat.Color[1], mat.Color[2], mat.Color[3], mat.DiffuseRate, mat.AmbientRate, mat.EmissionRate, mat.SpecularRate, mat.shininess);

@@ -212,7 +212,7 @@ namespace GLSharp
 						Contour ring = new Contour();
 						
 						// ヘッダ取得
-						WGL.TTPOLYGONHEADER head = (WGL.TTPOLYGONHEADER)System.Runtime.InteropServices.Marshal.PtrToStructure((IntPtr)((int)memory + ptr), typeof(WGL.TTPOLYGONHEADER));
+						WGL.TTPOLYGONHEADER head = (WGL.TTPOLYGONHEADER)System.Runtime.InteropServices.Marshal.PtrToStructure(IntPtr.Add(memory, ptr), typeof(WGL.TTPOLYGONHEADER));
 						// 直前の位置
 						WGL.POINTFX lastPoint = head.start;
 						// ringに最初の位置を入れる
@@ -222,14 +222,14 @@ namespace GLSharp
 						
 						while(ptr < ringEnd) {
 							// 曲線ヘッダ取得
-							WGL.TTPOLYCURVEHEADER curveHead = (WGL.TTPOLYCURVEHEADER)System.Runtime.InteropServices.Marshal.PtrToStructure((IntPtr)((int)memory + ptr), typeof(WGL.TTPOLYCURVEHEADER));
+							WGL.TTPOLYCURVEHEADER curveHead = (WGL.TTPOLYCURVEHEADER)System.Runtime.InteropServices.Marshal.PtrToStructure(IntPtr.Add(memory, ptr), typeof(WGL.TTPOLYCURVEHEADER));
 							ptr += curveHeaderSize;
 							
 							WGL.POINTFX[] pts = new WGL.POINTFX[curveHead.countPFX];
 							
 							// 位置取得
 							for(int ptsIndex = 0; ptsIndex < curveHead.countPFX; ptsIndex ++) {
-								pts[ptsIndex] = (WGL.POINTFX)System.Runtime.InteropServices.Marshal.PtrToStructure((IntPtr)((int)memory + ptr), typeof(WGL.POINTFX));
+								pts[ptsIndex] = (WGL.POINTFX)System.Runtime.InteropServices.Marshal.PtrToStructure(IntPtr.Add(memory, ptr), typeof(WGL.POINTFX));
 								ptr += pointSize;
 							}
 							

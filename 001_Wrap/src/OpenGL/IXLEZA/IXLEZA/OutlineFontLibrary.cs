@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 
 namespace GLSharp
@@ -179,6 +180,61 @@ namespace GLSharp
 		public override string ToString()
 		{
 			return name + ", " + style.ToString() + ", VerticalFont=" + vertical.ToString();
+		}
+	}
+
+	/// <summary>
+	/// 縁取りフォントのグリフの辞書です。グリフは文字ごとにサイズ 1、厚み 1 で一度だけ作成されます。
+	/// </summary>
+	public class OutlineFontGlyphDictionary
+	{
+		private Dictionary<OutlineFontInfo, Dictionary<char, OutlineFontGlyph>> glyphDictionary =
+			new Dictionary<OutlineFontInfo, Dictionary<char, OutlineFontGlyph>>();
+
+		public readonly IntPtr hDC;
+		public readonly float deviation;
+		public readonly WGL.OutlineFontFormat format;
+
+		/// <summary>
+		/// デバイスコンテキスト、許容誤差、形式を指定して空の辞書を作成します。
+		/// </summary>
+		public OutlineFontGlyphDictionary(IntPtr hDC, float deviation, WGL.OutlineFontFormat format)
+		{
+			this.hDC = hDC;
+			this.deviation = deviation;
+			this.format = format;
+		}
+
+		/// <summary>
+		/// フォントと文字のグリフ（サイズ 1、厚み 1）を取得します。辞書にない場合は作成して追加します。
+		/// </summary>
+		public OutlineFontGlyph this[Font font, char c]
+		{
+			get
+			{
+				OutlineFontInfo info = new OutlineFontInfo(font);
+				Dictionary<char, OutlineFontGlyph> glyphs;
+				if (!glyphDictionary.TryGetValue(info, out glyphs))
+				{
+					glyphs = new Dictionary<char, OutlineFontGlyph>();
+					glyphDictionary.Add(info, glyphs);
+				}
+				OutlineFontGlyph glyph;
+				if (!glyphs.TryGetValue(c, out glyph))
+				{
+					glyph = new OutlineFontGlyph(c, font, 1.0f, hDC, deviation, 1.0f, format);
+					glyphs.Add(c, glyph);
+				}
+				return glyph;
+			}
+		}
+
+		/// <summary>
+		/// 辞書のグリフのディスプレイリストを共有する、指定したサイズと厚みの複製を返します。
+		/// </summary>
+		public OutlineFontGlyph GetOutlineFontGlyph(char c, Font font, float size, float extrusion)
+		{
+			return new OutlineFontGlyph(this[font, c], size, extrusion);
 		}
 	}
 }

@@ -1,0 +1,8 @@
+using System;
+namespace GL
+{
+    [Flags]
+    public enum BlendingFactorSrc : uint {
+        SRC_ALPHA = 770,
+    }
+}

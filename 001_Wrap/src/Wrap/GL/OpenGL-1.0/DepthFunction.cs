@@ -1,0 +1,8 @@
+using System;
+namespace GL
+{
+    [Flags]
+    public enum DepthFunction : uint {
+        LEQUAL = 515,
+    }
+}

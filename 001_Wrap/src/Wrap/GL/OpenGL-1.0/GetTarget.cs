@@ -1,0 +1,23 @@
+using System;
+namespace GL
+{
+    [Flags]
+    public enum GetTarget : uint {
+        CURRENT_COLOR = 2816,
+        CURRENT_NORMAL = 2818,
+        CURRENT_RASTER_COLOR = 2820,
+        CURRENT_RASTER_POSITION = 2823,
+        LIGHTING = 2896,
+        LIGHT_MODEL_LOCAL_VIEWER = 2897,
+        LIGHT_MODEL_TWO_SIDE = 2898,
+        LIGHT_MODEL_AMBIENT = 2899,
+        DEPTH_TEST = 2929,
+        VIEWPORT = 2978,
+        MODELVIEW_STACK_DEPTH = 2979,
+        PROJECTION_STACK_DEPTH = 2980,
+        MODELVIEW_MATRIX = 2982,
+        PROJECTION_MATRIX = 2983,
+        ATTRIB_STACK_DEPTH = 2992,
+        CLIENT_ATTRIB_STACK_DEPTH = 2993,
+    }
+}

@@ -1,0 +1,7 @@
+using System;
+namespace GL
+{
+    [Flags]
+    public enum InterleavedArraysFormat : uint {
+    }
+}
