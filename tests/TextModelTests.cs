@@ -1,0 +1,51 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using GLSharp;
+using IXLEZA;
+using Xunit;
+
+public class TextModelTests
+{
+	private static double SignedArea(float[] a, float[] b, float[] c)
+	{
+		return ((b[0] - a[0]) * (c[1] - a[1]) - (b[1] - a[1]) * (c[0] - a[0])) / 2;
+	}
+
+	[Fact]
+	public void EachCharacterBecomesAnExtrudedLetterAndASpaceNone()
+	{
+		using (GLWindow window = new GLWindow())
+		{
+			Font font = new Font("Times", 12, FontStyle.Bold);
+			Material material = new Material("material", Color.MediumBlue, 0.8f);
+			TextModel text = new TextModel(window.Context.HDC, TextLayout.Left, false, 0, 0, new Position(), "");
+
+			text.AddText("A b", font, 50, 20, 4, material);
+			text.LayOut();
+
+			Assert.Equal("A b", string.Concat(text.Children.Cast<TextModel>().Select(c => c.Character)));
+			Assert.Empty(((TextModel)text.Children[1]).mesh.Primitives);
+			Mesh letter = ((TextModel)text.Children[0]).mesh;
+			float[] box = letter.GetBoundingBox();
+			Primitive[] front = letter.Primitives.Where(p => p.vertexIndex.All(v => letter.Vertexes[v][2] == 0)).ToArray();
+			Primitive[] back = letter.Primitives.Where(p => p.vertexIndex.All(v => letter.Vertexes[v][2] == -20)).ToArray();
+			Primitive[] sides = letter.Primitives.Except(front).Except(back).ToArray();
+			Assert.NotEmpty(front);
+			Assert.Equal(front.Length, back.Length);
+			Assert.All(front, p => Assert.Equal(new float[] { 0, 0, 1 }, p.faceNormal));
+			Assert.All(back, p => Assert.Equal(new float[] { 0, 0, -1 }, p.faceNormal));
+			Assert.All(sides, p => Assert.Equal(0, p.faceNormal[2], 4));
+			// The sides close the letter and face out: by the divergence theorem on (x, y, 0),
+			// their flux is twice the letter's volume.
+			Func<int, float[]> at = v => letter.Vertexes[v];
+			double volume = 20 * front.Sum(p => SignedArea(at(p.vertexIndex[0]), at(p.vertexIndex[1]), at(p.vertexIndex[2])));
+			double flux = 20 * sides.Sum(p => Vector.Dot(p.faceNormal, Vector.GetAverage(p.vertexIndex.Select(at).ToArray()))
+				* Math.Sqrt(Vector.GetLength2(Vector.GetTranslated_R(at(p.vertexIndex[0]), at(p.vertexIndex[1])))));
+			Assert.Equal(1, flux / (2 * volume), 2);
+			Assert.InRange(box[0] - box[1], 10, 50);
+
+			Assert.Throws<ArgumentException>(() => text.AddText("x", font, 0, 20, 4, material));
+		}
+	}
+}
