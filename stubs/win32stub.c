@@ -127,7 +127,7 @@ int wglDeleteContext(void *hglrc)
 unsigned int wglSwapBuffers(void *hdc)
 {
 	DC *dc = find_dc(hdc);
-	if (!dc || !glXGetCurrentContext())
+	if (!dc || !glXGetCurrentContext() || glXGetCurrentDrawable() != dc->window)
 		return 0;
 	glXSwapBuffers(display, dc->window);
 	return 1;
@@ -302,6 +302,24 @@ static int native_cubic(const FT_Vector *c1, const FT_Vector *c2, const FT_Vecto
 
 static const FT_Outline_Funcs nativeFuncs = { native_move, native_line, native_conic, native_cubic, 0, 0 };
 
+/* Reverses each contour but keeps its first (on-curve) point first, as FT_Outline_Decompose needs. */
+static void reverse_contours(FT_Outline *outline)
+{
+	int contour, first = 0;
+	for (contour = 0; contour < outline->n_contours; contour++) {
+		int i = first + 1, j = outline->contours[contour];
+		for (; i < j; i++, j--) {
+			FT_Vector point = outline->points[i];
+			char tag = outline->tags[i];
+			outline->points[i] = outline->points[j];
+			outline->tags[i] = outline->tags[j];
+			outline->points[j] = point;
+			outline->tags[j] = tag;
+		}
+		first = outline->contours[contour] + 1;
+	}
+}
+
 #define FLOOR(x) ((x) & -64)
 #define CEIL(x) (((x) + 63) & -64)
 
@@ -330,7 +348,7 @@ unsigned int GetGlyphOutlineW(void *hdc, unsigned int c, unsigned int format, GL
 		return GDI_ERROR;
 	/* GDI hands out TrueType orientation: outer contours clockwise. */
 	if (FT_Outline_Get_Orientation(outline) == FT_ORIENTATION_POSTSCRIPT)
-		FT_Outline_Reverse(outline);
+		reverse_contours(outline);
 	memset(&out, 0, sizeof(out));
 	FT_Outline_Decompose(outline, &nativeFuncs, &out);
 	close_polygon(&out);

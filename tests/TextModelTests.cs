@@ -21,10 +21,10 @@ public class TextModelTests
 			Material material = new Material("material", Color.MediumBlue, 0.8f);
 			TextModel text = new TextModel(window.Context.HDC, TextLayout.Left, false, 0, 0, new Position(), "");
 
-			text.AddText("A b", font, 50, 20, 4, material);
+			text.AddText("O A", font, 50, 20, 4, material);
 			text.LayOut();
 
-			Assert.Equal("A b", string.Concat(text.Children.Cast<TextModel>().Select(c => c.Character)));
+			Assert.Equal("O A", string.Concat(text.Children.Cast<TextModel>().Select(c => c.Character)));
 			Assert.Empty(((TextModel)text.Children[1]).mesh.Primitives);
 			Mesh letter = ((TextModel)text.Children[0]).mesh;
 			float[] box = letter.GetBoundingBox();
