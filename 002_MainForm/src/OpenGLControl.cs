@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using ManagedOpenGL;
 
 
 using GLSharp;
@@ -94,7 +93,7 @@ namespace MQOString
 			context.MakeCurrent();
 			cam = new GLSharp.Camera(new float[]{-50f, 50f, 300f}, this.camDefaultCenter, this.camDefaultUp);
 			cam.zFar = 10000;
-			light0 = new GLSharp.Light(GL.LightName.Light0, LightType.SpecularDirection, 0, 0, 5, 0, 0, -1);
+			light0 = new GLSharp.Light(GL.LightName.LIGHT0, LightType.DirectionalLight, 0, 0, 5, 0, 0, -1);
 			light0.position = cam.position;
 			InitGL();
 			SetProjection();
@@ -113,10 +112,10 @@ namespace MQOString
 		private void InitGL ()
 		{
 			GL.gl.ClearColor(clearColor[0],clearColor[1],clearColor[2],clearColor[3]);
-			GL.gl.Enable(GL.EnableCapability.DepthTest);
-			GL.gl.DepthFunc(GL.DepthFunction.Lequal);
-			GL.gl.Enable(GL.EnableCapability.Blend);
-			GL.gl.BlendFunc(GL.BlendingFactorSrc.SrcAlpha,GL.BlendingFactorDest.OneMinusSrcAlpha);
+			GL.gl.Enable(GL.EnableCapability.DEPTH_TEST);
+			GL.gl.DepthFunc(GL.DepthFunction.LEQUAL);
+			GL.gl.Enable(GL.EnableCapability.BLEND);
+			GL.gl.BlendFunc(GL.BlendingFactorSrc.SRC_ALPHA,GL.BlendingFactorDest.ONE_MINUS_SRC_ALPHA);
 			GL.gl.LightModelLocalViewer = true;
 			GL.gl.LightModelTwoSide = true;
 		}
@@ -130,7 +129,7 @@ namespace MQOString
 		public void SetProjection ()
 		{
 			if(context==null) return;
-			GL.gl.MatrixMode(GL.MatrixMode.Projection);
+			GL.gl.MatrixMode(GL.MatrixMode.PROJECTION);
 			GL.gl.LoadIdentity();
 			GL.gl.Viewport(0,0,this.ClientRectangle.Width,this.ClientRectangle.Height);
 			cam.SetAspect(this.ClientSize);
@@ -146,8 +145,8 @@ namespace MQOString
 		{
 			if(context==null) return;
 			context.MakeCurrent();
-			GL.gl.Clear((GL.ClearBufferMask.ColorBufferBit|GL.ClearBufferMask.DepthBufferBit));
-			GL.gl.MatrixMode(GL.MatrixMode.ModelView);
+			GL.gl.Clear((GL.ClearBufferMask.COLOR_BUFFER_BIT|GL.ClearBufferMask.DEPTH_BUFFER_BIT));
+			GL.gl.MatrixMode(GL.MatrixMode.MODELVIEW);
 			GL.gl.LoadIdentity();
 			light0.ON();
 			cam.ApplyCameraPosition();
@@ -249,23 +248,23 @@ namespace MQOString
 		private void DrawCamCenter ()
 		{
 			GL.gl.PushMatrix();
-			GL.gl.PushAttrib(GL.AttribMask.LightingBit);
-			GL.gl.PushAttrib(GL.AttribMask.LineBit);
+			GL.gl.PushAttrib(GL.AttribMask.LIGHTING_BIT);
+			GL.gl.PushAttrib(GL.AttribMask.LINE_BIT);
 			GL.gl.LightingEnabled=false;
 			GL.gl.LineWidth(1);
 			GL.gl.Translate(cam.center);
 			defR.ApplyMaterials();
-			GL.gl.Begin(GL.BeginMode.Lines);
+			GL.gl.Begin(GL.BeginMode.LINES);
 			GL.gl.Vertex3(-25,0,0);
 			GL.gl.Vertex3(25,0,0);
 			GL.gl.End();
 			defG.ApplyMaterials();
-			GL.gl.Begin(GL.BeginMode.Lines);
+			GL.gl.Begin(GL.BeginMode.LINES);
 			GL.gl.Vertex3(0,-25,0);
 			GL.gl.Vertex3(0,25,0);
 			GL.gl.End();
 			defB.ApplyMaterials();
-			GL.gl.Begin(GL.BeginMode.Lines);
+			GL.gl.Begin(GL.BeginMode.LINES);
 			GL.gl.Vertex3(0,0,-25);
 			GL.gl.Vertex3(0,0,25);
 			GL.gl.End();
@@ -302,7 +301,7 @@ namespace MQOString
 		public Bitmap CaptureBackBuffer(bool disableAlpha)
 		{
 			context.MakeCurrent();
-			return GLSharp.Capture.CaptureBufferAsBitmapRGBA(GL.ReadBufferMode.Back,0,0,this.ClientSize.Width,this.ClientSize.Height,disableAlpha);
+			return GLSharp.Capture.CaptureBufferAsBitmapRGBA(GL.ReadBufferMode.BACK,0,0,this.ClientSize.Width,this.ClientSize.Height,disableAlpha);
 		}
 		
 		

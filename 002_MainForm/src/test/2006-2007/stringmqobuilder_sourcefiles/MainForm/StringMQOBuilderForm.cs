@@ -395,7 +395,7 @@ namespace MQOString
 				}
 			}
 
-			this.modelView.outlineFontModel.SetOptionsWithChildren(true, GL.ShadingModel.Smooth, false);
+			this.modelView.outlineFontModel.SetOptionsWithChildren(true, GL.ShadingModel.SMOOTH, false);
 			this.modelView.outlineFontModel.SetShowWireFrameWithChildren(this.showWireFrame);
 
 			this.AdjustModelPos(this.modelView.outlineFontModel);
@@ -512,7 +512,7 @@ namespace MQOString
 
 		private void menuItemHelp_Click(object sender, EventArgs e)
 		{
-			string path = Application.StartupPath + @"\" + StringMQOBuilder.HelpFileName;
+			string path = Path.Combine(Application.StartupPath, StringMQOBuilder.HelpFileName);
 			if (File.Exists(path))
 			{
 				try
