@@ -191,9 +191,9 @@ namespace GLSharp
 		private Dictionary<OutlineFontInfo, Dictionary<char, OutlineFontGlyph>> glyphDictionary =
 			new Dictionary<OutlineFontInfo, Dictionary<char, OutlineFontGlyph>>();
 
-		public readonly IntPtr hDC;
-		public readonly float deviation;
-		public readonly WGL.OutlineFontFormat format;
+		private readonly IntPtr hDC;
+		private readonly float deviation;
+		private readonly WGL.OutlineFontFormat format;
 
 		/// <summary>
 		/// デバイスコンテキスト、許容誤差、形式を指定して空の辞書を作成します。
