@@ -44,7 +44,7 @@ int GdipGetFontUnit(void *font, int *unit);
 typedef struct { uint32_t blackBoxX, blackBoxY; int32_t x, y; int16_t cellIncX, cellIncY; } GLYPHMETRICS;
 typedef struct { float blackBoxX, blackBoxY, x, y, cellIncX, cellIncY; } GLYPHMETRICSFLOAT;
 
-typedef struct Face { char family[32]; int style; FT_Face face; struct Face *next; } Face;
+typedef struct Face { char family[97]; int style; FT_Face face; struct Face *next; } Face;
 typedef struct DC { void *graphics; Window window; void *hfont; FT_Face face; double pixels; struct DC *next; } DC;
 
 static Display *display;
@@ -180,7 +180,7 @@ void *SelectObject(void *hdc, void *hfont)
 	DC *dc = find_dc(hdc);
 	void *family, *previous;
 	uint16_t name16[32];
-	char name[32];
+	unsigned char name[97], *out = name;
 	int style = 0, unit = 0, i;
 	float size = 0;
 	if (!dc || GdipGetFamily(hfont, &family) != 0)
@@ -188,15 +188,27 @@ void *SelectObject(void *hdc, void *hfont)
 	memset(name16, 0, sizeof(name16));
 	GdipGetFamilyName(family, name16, 0);
 	GdipDeleteFontFamily(family);
-	for (i = 0; i < 31 && name16[i]; i++)
-		name[i] = name16[i] < 128 ? (char)name16[i] : '?';
-	name[i] = 0;
+	/* UTF-16 to UTF-8, for fontconfig */
+	for (i = 0; i < 31 && name16[i]; i++) {
+		unsigned int c = name16[i];
+		if (c < 0x80) {
+			*out++ = (unsigned char)c;
+		} else if (c < 0x800) {
+			*out++ = (unsigned char)(0xC0 | c >> 6);
+			*out++ = (unsigned char)(0x80 | (c & 0x3F));
+		} else {
+			*out++ = (unsigned char)(0xE0 | c >> 12);
+			*out++ = (unsigned char)(0x80 | (c >> 6 & 0x3F));
+			*out++ = (unsigned char)(0x80 | (c & 0x3F));
+		}
+	}
+	*out = 0;
 	GdipGetFontStyle(hfont, &style);
 	GdipGetFontSize(hfont, &size);
 	GdipGetFontUnit(hfont, &unit);
 	previous = dc->hfont;
 	dc->hfont = hfont;
-	dc->face = open_face(name, style & 3);
+	dc->face = open_face((char *)name, style & 3);
 	dc->pixels = size * pixelsPerUnit[unit >= 0 && unit <= 6 ? unit : 2];
 	return previous;
 }

@@ -12,12 +12,15 @@ public class TextModelTests
 		return ((b[0] - a[0]) * (c[1] - a[1]) - (b[1] - a[1]) * (c[0] - a[0])) / 2;
 	}
 
-	[Fact]
-	public void EachCharacterBecomesAnExtrudedLetterAndASpaceNone()
+	// "Times" is a CFF font here (cubic curves), "DejaVu Sans" a TrueType one (quadratic curves).
+	[Theory]
+	[InlineData("Times")]
+	[InlineData("DejaVu Sans")]
+	public void EachCharacterBecomesAnExtrudedLetterAndASpaceNone(string family)
 	{
 		using (GLWindow window = new GLWindow())
 		{
-			Font font = new Font("Times", 12, FontStyle.Bold);
+			Font font = new Font(family, 12, FontStyle.Bold);
 			Material material = new Material("material", Color.MediumBlue, 0.8f);
 			TextModel text = new TextModel(window.Context.HDC, TextLayout.Left, false, 0, 0, new Position(), "");
 
