@@ -24,13 +24,14 @@ public sealed class GLWindow : IDisposable
 	/// <summary>Pixels of the back buffer that are not black.</summary>
 	public int CountLitPixels()
 	{
-		int width = View.ClientSize.Width, height = View.ClientSize.Height, lit = 0;
-		byte[] pixels = new byte[width * height * 4];
-		GL.gl.ReadBuffer(GL.ReadBufferMode.BACK);
-		GL.gl.ReadPixels(0, 0, width, height, GL.PixelFormat.RGBA, GL.PixelType.UNSIGNED_BYTE, pixels);
-		for (int i = 0; i < pixels.Length; i += 4)
+		Bitmap image = Capture.CaptureBufferAsBitmapRGBA(GL.ReadBufferMode.BACK, 0, 0, View.ClientSize.Width, View.ClientSize.Height, true);
+		int lit = 0;
+		for (int y = 0; y < image.Height; y++)
 		{
-			if (pixels[i] + pixels[i + 1] + pixels[i + 2] > 0) lit++;
+			for (int x = 0; x < image.Width; x++)
+			{
+				if (image.GetPixel(x, y).ToArgb() != Color.Black.ToArgb()) lit++;
+			}
 		}
 		return lit;
 	}
