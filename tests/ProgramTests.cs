@@ -114,15 +114,7 @@ public class ProgramTests
 			Assert.Equal(view.ClientSize, image.Size);
 			Color background = image.GetPixel(0, 0);
 			Assert.Equal(Color.Lime.ToArgb(), background.ToArgb());
-			int letterPixels = 0;
-			for (int y = 0; y < image.Height; y += 2)
-			{
-				for (int x = 0; x < image.Width; x += 2)
-				{
-					if (image.GetPixel(x, y).ToArgb() != background.ToArgb()) letterPixels++;
-				}
-			}
-			Assert.InRange(letterPixels, 1000, image.Width * image.Height / 8);
+			Assert.InRange(LetterColour(view)[3], 1000, image.Width * image.Height / 8);
 		}
 	}
 
@@ -272,7 +264,10 @@ public class ProgramTests
 		}
 	}
 
-	/// <summary>The average colour of the view's pixels that are not its background.</summary>
+	/// <summary>
+	/// The average colour (red, green, blue) of the view's pixels that are not its background,
+	/// every second pixel each way, and how many of those there are.
+	/// </summary>
 	private static float[] LetterColour(OpenGLControl view)
 	{
 		Bitmap image = view.CaptureBackBuffer(true);
@@ -292,7 +287,7 @@ public class ProgramTests
 				}
 			}
 		}
-		return new float[] { sum[0] / sum[3], sum[1] / sum[3], sum[2] / sum[3] };
+		return new float[] { sum[0] / sum[3], sum[1] / sum[3], sum[2] / sum[3], sum[3] };
 	}
 
 	[Fact]
