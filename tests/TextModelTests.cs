@@ -51,4 +51,26 @@ public class TextModelTests
 			Assert.Throws<ArgumentException>(() => text.AddText("x", font, 0, 20, 4, material));
 		}
 	}
+
+	// Layout and the form's centring rest on each letter's origin: the top left of its outline,
+	// left of the pen for "j", below the baseline for "_".
+	[Fact]
+	public void ALettersOriginIsTheTopLeftOfItsOutline()
+	{
+		using (GLWindow window = new GLWindow())
+		{
+			TextModel text = new TextModel(window.Context.HDC, TextLayout.Left, false, 0, 0, new Position(), "");
+			text.AddText("j_", new Font("Times", 12), 50, 20, 4, new Material("material", Color.MediumBlue, 0.8f));
+			text.LayOut();
+
+			Assert.All(text.Children.Cast<TextModel>(), letter =>
+			{
+				float[] box = letter.mesh.GetBoundingBox();
+				Assert.Equal(box[1], letter.Metrics.originX, 3);
+				Assert.Equal(box[2], letter.Metrics.originY, 3);
+			});
+			Assert.True(((TextModel)text.Children[0]).Metrics.originX < 0);
+			Assert.True(((TextModel)text.Children[1]).Metrics.originY < 0);
+		}
+	}
 }

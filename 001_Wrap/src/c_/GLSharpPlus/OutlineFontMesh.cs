@@ -279,8 +279,8 @@ namespace GLSharp
 			gmf.cellIncX = metric.cellIncX * fscale;
 			gmf.cellIncY = metric.cellIncY * fscale;
 			
-			gmf.glyphOrigin.x = metric.glyphOrigin.x.fract * fscale;
-			gmf.glyphOrigin.y = metric.glyphOrigin.y.fract * fscale;
+			gmf.glyphOrigin.x = (short)metric.glyphOrigin.x.fract * fscale;
+			gmf.glyphOrigin.y = (short)metric.glyphOrigin.y.fract * fscale;
 			return bound;
 		}
 		
