@@ -9,7 +9,7 @@ using Xunit;
 public class MeshModelTests
 {
 	[Fact]
-	public void SavedMqoReadsBackWithItsVerticesFacesAndMaterials()
+	public void SavedMqoReadsBackWithItsVerticesFacesMaterialsAndVisibility()
 	{
 		Material red = new Material("red", 1, 0, 0, 1);
 		Material blue = new Material("blue", 0, 0, 1, 0.5f);
@@ -19,12 +19,13 @@ public class MeshModelTests
 		mesh.AddPrimitive(new Primitive(new[] { 0, 2, 3 }, null, blue));
 		string path = Path.GetTempFileName();
 
-		new MeshModel(mesh, "square", GL.ShadingModel.SMOOTH, true).SaveAsMQOFile(path, 1, false);
+		new MeshModel(mesh, "square", GL.ShadingModel.SMOOTH, false).SaveAsMQOFile(path, 1, false);
 		MeshModel loaded = (MeshModel)new MeshModel(path, "loaded", 1, true).Children.Single();
 
 		Assert.Equal(mesh.Vertexes, loaded.mesh.Vertexes);
 		Assert.Equal(new[] { "0,1,2 red", "0,2,3 blue" }, loaded.mesh.Primitives.Select(p => string.Join(",", p.vertexIndex) + " " + p.material.name));
 		Assert.Equal(new[] { red.Color, blue.Color }, loaded.mesh.Primitives.Select(p => p.material.Color));
+		Assert.False(loaded.Visible);
 	}
 
 	[Fact]

@@ -1204,7 +1204,7 @@ namespace IXLEZA
             sw.WriteLine("\tscale {0} {1} {2}", model.position.scale[0], model.position.scale[1], model.position.scale[2]);
             sw.WriteLine("\trotation {0} {1} {2}", hpb[0], hpb[1], hpb[2]);
             sw.WriteLine("\ttranslation {0} {1} {2}", worldPos[0], worldPos[1], worldPos[2]);
-            sw.WriteLine("\tvisivle {0}", (model.Visible ? 15 : 0).ToString());
+            sw.WriteLine("\tvisible {0}", (model.Visible ? 15 : 0).ToString());
             if (model is MeshModel)
             {
                 MeshModel mq = (MeshModel)model;
