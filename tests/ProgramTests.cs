@@ -60,13 +60,18 @@ public class ProgramTests
 	public void StartShowsTheDefaultTextOrTheDocumentNamedOrSMBInit()
 	{
 		string document;
+		Font font;
 		using (StringMQOBuilder form = Start())
 		{
 			Assert.Equal("StringMQOBuilder", Letters(form));
 			Assert.True(Get<Form>(form, "ttb").Visible);
 			Assert.True(Get<Form>(form, "mtb").Visible);
 
-			Get<TextToolBox>(form, "ttb").RTB.Text = "Hi";
+			RichTextBox text = Get<TextToolBox>(form, "ttb").RTB;
+			text.Text = "Hi";
+			text.Select(0, 1);
+			text.SelectionFont = new Font("Times", 15, FontStyle.Bold);
+			font = text.SelectionFont;
 			form.RebuildModelRTF();
 			document = Path.Combine(Environment.CurrentDirectory, "hi.smbd");
 			FileIO("Save", form, document);
@@ -74,6 +79,9 @@ public class ProgramTests
 		using (StringMQOBuilder form = Start(document))
 		{
 			Assert.Equal("Hi", Letters(form));
+			RichTextBox text = Get<TextToolBox>(form, "ttb").RTB;
+			text.Select(0, 1);
+			Assert.Equal(new object[] { font.Name, font.Size, font.Style }, new object[] { text.SelectionFont.Name, text.SelectionFont.Size, text.SelectionFont.Style });
 		}
 		File.Copy(document, "SMB.init");
 		using (StringMQOBuilder form = new StringMQOBuilder(new string[0]))

@@ -214,6 +214,7 @@ namespace MQOString
 			this.ShowInTaskbar = false;
 			this.Text = "テキスト設定";
 			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.TextToolBox_FormClosed);
+			this.Load += new System.EventHandler(this.TextToolBox_Load);
 			((System.ComponentModel.ISupportInitialize)(this.numericCharSpace)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numericLineSpace)).EndInit();
 			((System.ComponentModel.ISupportInitialize)(this.numericExtrusion)).EndInit();

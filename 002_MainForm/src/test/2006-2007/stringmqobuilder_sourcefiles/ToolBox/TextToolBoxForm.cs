@@ -11,6 +11,7 @@ namespace MQOString
 	public partial class TextToolBox : Form
 	{
 		private StringMQOBuilder owner;
+		private string rtfText;
 
 		#region プロパティ
 
@@ -118,7 +119,8 @@ namespace MQOString
 			this.StartPosition = FormStartPosition.Manual;
 			this.Location = new System.Drawing.Point(owner.Right, owner.Top);
 			this.TextVertical = textVertical;
-			this.RTF = rtfText;
+			// RTF はフォームの読み込み時に設定する
+			this.rtfText = rtfText;
 			this.SelectedLayout = layout;
 			this.CharSpace = charSpace;
 			this.LineSpace = lineSpace;
@@ -127,6 +129,11 @@ namespace MQOString
 		}
 
 		#region イベントハンドラ
+
+		private void TextToolBox_Load(object sender, EventArgs e)
+		{
+			this.RTF = this.rtfText;
+		}
 
 		private void buttonFont_Click(object sender, EventArgs e)
 		{
