@@ -8,6 +8,21 @@ namespace GL
 	{
 		public const string GL_DLL = "opengl32";
 
+		/// <summary>
+		/// Arrays handed to the array pointers and the feedback and selection buffers. The driver reads or writes them later,
+		/// when it draws, so each stays pinned until the next one replaces it.
+		/// </summary>
+		private static GCHandle colorArray, edgeFlagArray, indexArray, interleavedArray, normalArray, texCoordArray, vertexArray,
+			feedbackBuffer, selectBuffer;
+
+		private static IntPtr Pin(ref GCHandle handle, Array array)
+		{
+			if (handle.IsAllocated)
+				handle.Free();
+			handle = GCHandle.Alloc(array, GCHandleType.Pinned);
+			return handle.AddrOfPinnedObject();
+		}
+
 		#region Imports
 
 		[SuppressUnmanagedCodeSecurity]
@@ -20,7 +35,7 @@ namespace GL
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glAreTexturesResident")]
-		public static extern uint AreTexturesResident(int n, uint[] textures, uint[] residences);
+		public static extern byte AreTexturesResident(int n, uint[] textures, byte[] residences);
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glArrayElement")]
@@ -242,9 +257,10 @@ namespace GL
 		[DllImport(GL_DLL, EntryPoint="glColorPointer")]
 		public static extern void ColorPointer(int size, ColorPointerType type, int stride, IntPtr pointer);
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glColorPointer")]
-		public static extern void ColorPointer(int size, ColorPointerType type, int stride, float[] pointer);
+		public static void ColorPointer(int size, ColorPointerType type, int stride, float[] pointer)
+		{
+			ColorPointer(size, type, stride, Pin(ref colorArray, pointer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glCopyPixels")]
@@ -344,7 +360,12 @@ namespace GL
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glEdgeFlagPointer")]
-		public static extern void EdgeFlagPointer(int stride, bool[] pointer);
+		public static extern void EdgeFlagPointer(int stride, IntPtr pointer);
+
+		public static void EdgeFlagPointer(int stride, bool[] pointer)
+		{
+			EdgeFlagPointer(stride, Pin(ref edgeFlagArray, pointer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glEdgeFlagv")]
@@ -416,7 +437,12 @@ namespace GL
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glFeedbackBuffer")]
-		public static extern void FeedbackBuffer(int size, FeedBackMode type, float[] buffer);
+		public static extern void FeedbackBuffer(int size, FeedBackMode type, IntPtr buffer);
+
+		public static void FeedbackBuffer(int size, FeedBackMode type, float[] buffer)
+		{
+			FeedbackBuffer(size, type, Pin(ref feedbackBuffer, buffer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glFinish")]
@@ -464,7 +490,7 @@ namespace GL
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glGetBooleanv")]
-		public static extern void GetBoolean(GetTarget pname, bool[] paramsx);
+		public static extern void GetBoolean(GetTarget pname, [Out, MarshalAs(UnmanagedType.LPArray, ArraySubType = UnmanagedType.I1)] bool[] paramsx);
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glGetBooleanv")]
@@ -560,7 +586,15 @@ namespace GL
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glGetString")]
-		public static extern string GetString(StringName name);
+		private static extern IntPtr glGetString(StringName name);
+
+		/// <summary>
+		/// Reads a string that the driver holds; it is the driver's, so it is not freed.
+		/// </summary>
+		public static string GetString(StringName name)
+		{
+			return Marshal.PtrToStringAnsi(glGetString(name));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glGetTexEnvfv")]
@@ -622,9 +656,10 @@ namespace GL
 		[DllImport(GL_DLL, EntryPoint="glIndexPointer")]
 		public static extern void IndexPointer(IndexPointerType type, int stride, IntPtr pointer);
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glIndexPointer")]
-		public static extern void IndexPointer(IndexPointerType type, int stride, int[] pointer);
+		public static void IndexPointer(IndexPointerType type, int stride, int[] pointer)
+		{
+			IndexPointer(type, stride, Pin(ref indexArray, pointer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glIndexd")]
@@ -674,25 +709,27 @@ namespace GL
 		[DllImport(GL_DLL, EntryPoint="glInterleavedArrays")]
 		public static extern void InterleavedArrays(InterleavedArraysFormat format, int stride, IntPtr pointer);
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glInterleavedArrays")]
-		public static extern void InterleavedArrays(InterleavedArraysFormat format, int stride, float[] pointer);
+		public static void InterleavedArrays(InterleavedArraysFormat format, int stride, float[] pointer)
+		{
+			InterleavedArrays(format, stride, Pin(ref interleavedArray, pointer));
+		}
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glInterleavedArrays")]
-		public static extern void InterleavedArrays(InterleavedArraysFormat format, int stride, double[] pointer);
+		public static void InterleavedArrays(InterleavedArraysFormat format, int stride, double[] pointer)
+		{
+			InterleavedArrays(format, stride, Pin(ref interleavedArray, pointer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glIsEnabled")]
-		public static extern uint IsEnabled(EnableCapability cap);
+		public static extern byte IsEnabled(EnableCapability cap);
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glIsList")]
-		public static extern uint IsList(uint list);
+		public static extern byte IsList(uint list);
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glIsTexture")]
-		public static extern uint IsTexture(uint texture);
+		public static extern byte IsTexture(uint texture);
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glLightModelf")]
@@ -866,9 +903,10 @@ namespace GL
 		[DllImport(GL_DLL, EntryPoint="glNormalPointer")]
 		public static extern void NormalPointer(NormalPointerType type, int stride, IntPtr pointer);
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glNormalPointer")]
-		public static extern void NormalPointer(NormalPointerType type, int stride, float[] pointer);
+		public static void NormalPointer(NormalPointerType type, int stride, float[] pointer)
+		{
+			NormalPointer(type, stride, Pin(ref normalArray, pointer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glOrtho")]
@@ -1140,7 +1178,12 @@ namespace GL
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glSelectBuffer")]
-		public static extern void SelectBuffer(int size, uint[] buffer);
+		public static extern void SelectBuffer(int size, IntPtr buffer);
+
+		public static void SelectBuffer(int size, uint[] buffer)
+		{
+			SelectBuffer(size, Pin(ref selectBuffer, buffer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glShadeModel")]
@@ -1290,13 +1333,15 @@ namespace GL
 		[DllImport(GL_DLL, EntryPoint="glTexCoordPointer")]
 		public static extern void TexCoordPointer(int size, TexCoordPointerType type, int stride, IntPtr pointer);
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glTexCoordPointer")]
-		public static extern void TexCoordPointer(int size, TexCoordPointerType type, int stride, float[] pointer);
+		public static void TexCoordPointer(int size, TexCoordPointerType type, int stride, float[] pointer)
+		{
+			TexCoordPointer(size, type, stride, Pin(ref texCoordArray, pointer));
+		}
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glTexCoordPointer")]
-		public static extern void TexCoordPointer(int size, TexCoordPointerType type, int stride, double[] pointer);
+		public static void TexCoordPointer(int size, TexCoordPointerType type, int stride, double[] pointer)
+		{
+			TexCoordPointer(size, type, stride, Pin(ref texCoordArray, pointer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glTexEnvf")]
@@ -1498,13 +1543,15 @@ namespace GL
 		[DllImport(GL_DLL, EntryPoint="glVertexPointer")]
 		public static extern void VertexPointer(int size, VertexPointerType type, int stride, IntPtr pointer);
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glVertexPointer")]
-		public static extern void VertexPointer(int size, VertexPointerType type, int stride, float[] pointer);
+		public static void VertexPointer(int size, VertexPointerType type, int stride, float[] pointer)
+		{
+			VertexPointer(size, type, stride, Pin(ref vertexArray, pointer));
+		}
 
-		[SuppressUnmanagedCodeSecurity]
-		[DllImport(GL_DLL, EntryPoint="glVertexPointer")]
-		public static extern void VertexPointer(int size, VertexPointerType type, int stride, double[] pointer);
+		public static void VertexPointer(int size, VertexPointerType type, int stride, double[] pointer)
+		{
+			VertexPointer(size, type, stride, Pin(ref vertexArray, pointer));
+		}
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glViewport")]

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace GLSharp
@@ -21,6 +22,16 @@ namespace GLSharp
         private nint tessObj = IntPtr.Zero;
 
         private float[] tessFaceFrontDirection = new float[] { 0, 0, 1 };
+
+        /// <summary>
+        /// Handles to the vertices that the combine callbacks make, freed when the polygon ends
+        /// </summary>
+        private readonly List<GCHandle> combinedVertices = new List<GCHandle>();
+
+        /// <summary>
+        /// The error that the tessellator reported, thrown once the native call has returned
+        /// </summary>
+        private GLU.TessError? error;
 
         #endregion Private Fields
 
@@ -188,6 +199,19 @@ namespace GLSharp
             }
 
             GLU.glu.TessEndPolygon( this.tessObj );
+            EndPolygon();
+        }
+
+        /// <summary>
+        /// Frees the combined vertices and throws the error that the tessellator reported, if any
+        /// </summary>
+        private void EndPolygon()
+        {
+            foreach (GCHandle handle in combinedVertices)
+                handle.Free();
+            combinedVertices.Clear();
+            if (error != null)
+                throw new Exception(error.ToString());
         }
 
         private Mesh Tessellate(Material material)
@@ -240,6 +264,7 @@ namespace GLSharp
             }
 
             GLU.glu.TessEndPolygon(this.tessObj);
+            EndPolygon();
 
             if (autoGenNormals)
                 mesh.GenNormals();
@@ -429,8 +454,9 @@ namespace GLSharp
             // set the dataOut to the index of the vertex we just added
             // since we know this is where its going to be in our vertex list
             int index = mesh.Vertexes.Count - 1;
-            IntPtr handle = GCHandle.ToIntPtr( GCHandle.Alloc( index, GCHandleType.Pinned ) );
-            dataOut = handle;
+            GCHandle handle = GCHandle.Alloc( index );
+            combinedVertices.Add( handle );
+            dataOut = GCHandle.ToIntPtr( handle );
         }
 
         #region GLDraw TessCallbacks
@@ -482,20 +508,19 @@ namespace GLSharp
         {
             // Custom code driving the vertex generation here, 
             // otherwise just the same code as import Tessellate
-            // just does not update the new vertex in the user vertex list
+            // just does not update the new vertex in the user vertex list;
+            // the tessellator draws it through the vertex callback
 
-            GL.gl.Vertex3( coords );
-
-            IntPtr handle = GCHandle.ToIntPtr( GCHandle.Alloc( coords, GCHandleType.Pinned ) );
-            dataOut = handle;
+            GCHandle handle = GCHandle.Alloc( coords );
+            combinedVertices.Add( handle );
+            dataOut = GCHandle.ToIntPtr( handle );
         }
 
         #endregion
 
         public void Error( int err )
         {
-            GLU.TessError errorCode = ( GLU.TessError )err;
-            throw ( new Exception( errorCode.ToString() ) );
+            error = ( GLU.TessError )err;
         }
 
         public static Mesh Tessellate(
@@ -523,6 +548,10 @@ namespace GLSharp
                 mesh = null;
                 throw (e);
             }
+            finally
+            {
+                tessellator.Dispose();
+            }
 
             return mesh;
         }
@@ -548,6 +577,10 @@ namespace GLSharp
             {
                 displayList = null;
                 throw ( e );
+            }
+            finally
+            {
+                tessellator.Dispose();
             }
 
             return displayList;

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Security;
 
@@ -25,17 +26,18 @@ namespace GLU
 		
 		#region Error Handling
 
+		/// <summary>
+		/// The strings of gluErrorString and gluGetString are the library's own: they are read, not freed.
+		/// </summary>
 		[DllImport(GLU_DLL, EntryPoint = "gluErrorString")]
 		[SuppressUnmanagedCodeSecurity]
-		public static extern char[] ErrorString(GLUErrors errCode); 
+		private static extern IntPtr gluErrorString(int errCode);
 
-		[DllImport(GLU_DLL, EntryPoint = "gluErrorString")]
-		[SuppressUnmanagedCodeSecurity]
-		public static extern char[] ErrorString(TessError errCode); 
+		public static string ErrorString(GLUErrors errCode) { return Marshal.PtrToStringAnsi(gluErrorString((int)errCode)); }
 
-		[DllImport(GLU_DLL, EntryPoint = "gluErrorString")]
-		[SuppressUnmanagedCodeSecurity]
-		public static extern char[] ErrorString(NurbsError errCode); 
+		public static string ErrorString(TessError errCode) { return Marshal.PtrToStringAnsi(gluErrorString((int)errCode)); }
+
+		public static string ErrorString(NurbsError errCode) { return Marshal.PtrToStringAnsi(gluErrorString((int)errCode)); }
 
 		#endregion
 
@@ -43,7 +45,9 @@ namespace GLU
 
 		[DllImport(GLU_DLL, EntryPoint = "gluGetString")]
 		[SuppressUnmanagedCodeSecurity]
-		public static extern byte[] GetString(Stringname name);
+		private static extern IntPtr gluGetString(Stringname name);
+
+		public static string GetString(Stringname name) { return Marshal.PtrToStringAnsi(gluGetString(name)); }
 
 		#endregion
 		#region Transformations
@@ -169,7 +173,22 @@ namespace GLU
 
 		[DllImport(GLU_DLL, EntryPoint = "gluTessEndPolygon")]
 		[SuppressUnmanagedCodeSecurity]
-		public static extern void TessEndPolygon(IntPtr tess);
+		private static extern void gluTessEndPolygon(IntPtr tess);
+
+		/// <summary>
+		/// Ends the polygon, then frees the handles that the object overloads of TessBeginPolygon and TessVertex made for it
+		/// </summary>
+		public static void TessEndPolygon(IntPtr tess)
+		{
+			gluTessEndPolygon(tess);
+			List<GCHandle> handles;
+			if (tessHandles.TryGetValue(tess, out handles))
+			{
+				tessHandles.Remove(tess);
+				foreach (GCHandle handle in handles)
+					handle.Free();
+			}
+		}
 
 		[DllImport(GLU_DLL, EntryPoint = "gluTessProperty")]
 		[SuppressUnmanagedCodeSecurity]
@@ -300,11 +319,26 @@ namespace GLU
 		public static extern void TessBeginPolygon(IntPtr tess, IntPtr data);
 
 		/// <summary>
+		/// Handles to the user objects of each tessellator's polygon, kept until TessEndPolygon
+		/// </summary>
+		private static readonly Dictionary<IntPtr, List<GCHandle>> tessHandles = new Dictionary<IntPtr, List<GCHandle>>();
+
+		private static IntPtr ToTessData(IntPtr tess, object data)
+		{
+			List<GCHandle> handles;
+			if (!tessHandles.TryGetValue(tess, out handles))
+				tessHandles.Add(tess, handles = new List<GCHandle>());
+			GCHandle handle = GCHandle.Alloc(data);
+			handles.Add(handle);
+			return GCHandle.ToIntPtr(handle);
+		}
+
+		/// <summary>
 		/// Overload function for TessBeginPolygon that accepts a user defined object, which we then convert to an IntPtr for you
 		/// </summary>
 		public static void TessBeginPolygon(IntPtr tess, object data)
 		{
-			IntPtr ptr = GCHandle.ToIntPtr(GCHandle.Alloc(data, GCHandleType.Pinned));
+			IntPtr ptr = ToTessData(tess, data);
 			TessBeginPolygon(tess, ptr);
 		}
 
@@ -317,7 +351,7 @@ namespace GLU
 		/// </summary>
 		public static void TessVertex(IntPtr tess, double[] coords, object data)
 		{
-			IntPtr ptr = GCHandle.ToIntPtr(GCHandle.Alloc(data, GCHandleType.Pinned));
+			IntPtr ptr = ToTessData(tess, data);
 			TessVertex(tess, coords, ptr);
 		}
 

@@ -6,8 +6,8 @@ namespace WGL
 	public struct CharSize
 	{
 		/// <summary>Character width.</summary>
-		public long cx;
+		public int cx;
 		/// <summary>Character height.</summary>
-		public long cy;		
+		public int cy;		
     }
 }
