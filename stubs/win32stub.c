@@ -2,9 +2,9 @@
  * Win32 stand-in for Linux: the user32, gdi32 and opengl32 (wgl) calls that the library Wrap.dll
  * makes, and nothing more. It is not Windows; Wrap.dll.config maps those DLL names here under Mono.
  *   user32   GetDC: a libgdiplus Graphics on the control's X11 window serves as the device context.
- *   gdi32    ChoosePixelFormat, SetPixelFormat, SelectObject, GetGlyphOutlineW, GetCharWidth32:
- *            fonts are the libgdiplus GpFont that Mono's Font.ToHfont() hands out, found with
- *            fontconfig and read with FreeType.
+ *   gdi32    ChoosePixelFormat, SetPixelFormat, SelectObject, DeleteObject, GetGlyphOutlineW,
+ *            GetCharWidth32: fonts are the libgdiplus GpFont that Mono's Font.ToHfont() hands out,
+ *            found with fontconfig and read with FreeType.
  *   opengl32 wglCreateContext, wglMakeCurrent, wglDeleteContext, wglSwapBuffers, wglGetCurrentDC,
  *            wglGetCurrentContext through GLX; wglUseFontBitmaps and wglUseFontOutlines build display
  *            lists from FreeType glyphs (outlines as flattened line loops). The gl* entry points
@@ -173,7 +173,8 @@ static FT_Face open_face(const char *family, int style)
 	return face;
 }
 
-/* Selects a GpFont: its family, style and em size in pixels (96 dpi) are read at once. */
+/* Selects a GpFont: its family, style and em size in pixels (96 dpi) are read at once. A new DC has
+   no font, so the NULL that the first selection returns selects none again when it is put back. */
 void *SelectObject(void *hdc, void *hfont)
 {
 	static const double pixelsPerUnit[] = { 1, 1, 1, 96.0 / 72, 96, 96.0 / 300, 96 / 25.4 };
@@ -183,6 +184,12 @@ void *SelectObject(void *hdc, void *hfont)
 	unsigned char name[97], *out = name;
 	int style = 0, unit = 0, i;
 	float size = 0;
+	if (dc && !hfont) {
+		previous = dc->hfont;
+		dc->hfont = NULL;
+		dc->face = NULL;
+		return previous;
+	}
 	if (!dc || GdipGetFamily(hfont, &family) != 0)
 		return NULL;
 	memset(name16, 0, sizeof(name16));
@@ -212,6 +219,9 @@ void *SelectObject(void *hdc, void *hfont)
 	dc->pixels = size * pixelsPerUnit[unit >= 0 && unit <= 6 ? unit : 2];
 	return previous;
 }
+
+/* Font.ToHfont() under Mono hands out the Font's own GpFont, which the Font frees: no copy to delete. */
+int DeleteObject(void *object) { return object != NULL; }
 
 static FT_Face load_char(DC *dc, unsigned int c, FT_Int32 flags)
 {

@@ -43,7 +43,19 @@ public class FontLabelTests
 			GL.gl.Translate(-0.9f, 0f, 0f);
 			longLabel.Draw();
 			Assert.Equal(0u, (uint)GL.gl.GetError());
-			Assert.True(window.CountLitPixels() > 50);
+			int lit = window.CountLitPixels();
+			Assert.True(lit > 50);
+
+			// a label made for the right and laid out again to the left draws as one made for the left
+			OutlineFontLabel relaid = new OutlineFontLabel("Abcd", font, 0.5f, 0.1f, TextLayout.Right, 0, 0, dictionary);
+			relaid.LayOutText(TextLayout.Left, 0, 0);
+			GL.gl.Clear(GL.ClearBufferMask.COLOR_BUFFER_BIT);
+			relaid.Draw();
+			Assert.Equal(lit, window.CountLitPixels());
+
+			// a copy of a glyph keeps its size
+			OutlineFontGlyph big = dictionary.GetOutlineFontGlyph('A', font, 2, 1);
+			Assert.Equal(big.gmf.cellIncX, ((OutlineFontGlyph)big.Clone()).gmf.cellIncX);
 		}
 	}
 }

@@ -24,12 +24,16 @@ public class TextModelTests
 			Material material = new Material("material", Color.MediumBlue, 0.8f);
 			TextModel text = new TextModel(window.Context.HDC, TextLayout.Left, false, 0, 0, new Position(), "");
 
-			text.AddText("O A", font, 50, 20, 4, material);
+			text.AddText(" O A", font, 50, 20, 4, material);
 			text.LayOut();
 
-			Assert.Equal("O A", string.Concat(text.Children.Cast<TextModel>().Select(c => c.Character)));
-			Assert.Empty(((TextModel)text.Children[1]).mesh.Primitives);
-			Mesh letter = ((TextModel)text.Children[0]).mesh;
+			Assert.Equal(" O A", string.Concat(text.Children.Cast<TextModel>().Select(c => c.Character)));
+			// a space has no shape but the font's advance, leading the text or not
+			TextModel[] spaces = { (TextModel)text.Children[0], (TextModel)text.Children[2] };
+			Assert.All(spaces, space => Assert.Empty(space.mesh.Primitives));
+			Assert.InRange(spaces[0].Metrics.cellX, 5, 25);
+			Assert.Equal(spaces[1].Metrics.cellX, spaces[0].Metrics.cellX, 3);
+			Mesh letter = ((TextModel)text.Children[1]).mesh;
 			float[] box = letter.GetBoundingBox();
 			Primitive[] front = letter.Primitives.Where(p => p.vertexIndex.All(v => letter.Vertexes[v][2] == 0)).ToArray();
 			Primitive[] back = letter.Primitives.Where(p => p.vertexIndex.All(v => letter.Vertexes[v][2] == -20)).ToArray();
@@ -71,6 +75,30 @@ public class TextModelTests
 			});
 			Assert.True(((TextModel)text.Children[0]).Metrics.originX < 0);
 			Assert.True(((TextModel)text.Children[1]).Metrics.originY < 0);
+		}
+	}
+
+	// A single line runs along x, or down when vertical; a model that is not text is passed over.
+	[Fact]
+	public void ASingleLineRunsRightOrDownWhenVertical()
+	{
+		using (GLWindow window = new GLWindow())
+		{
+			TextModel text = new TextModel(window.Context.HDC, TextLayout.SingleLine, false, 0, 0, new Position(), "");
+			text.AddText("AB", new Font("Times", 12), 50, 20, 4, new Material("material", Color.MediumBlue, 0.8f));
+			text.Children.Add(new MeshModel());
+			Func<int, float[]> at = i => ((TextModel)text.Children[i]).LayoutPosition.positionWorld;
+
+			text.LayOut();
+			Assert.True(at(1)[0] > at(0)[0]);
+			Assert.Equal(at(0)[1], at(1)[1]);
+
+			Metrics metrics;
+			System.Collections.Generic.List<Metrics> lines;
+			TextModel.LayOut(text.Children, TextLayout.SingleLine, true, 0, 0, out metrics, out lines);
+			Assert.True(at(1)[1] < at(0)[1]);
+			Assert.Equal(at(0)[0], at(1)[0], 3);
+			Assert.True(metrics.blackBoxY > metrics.blackBoxX);
 		}
 	}
 }

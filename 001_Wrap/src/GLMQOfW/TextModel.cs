@@ -488,11 +488,11 @@ namespace IXLEZA
 					if (children[idx] is ITextModel)
 					{
 						next = (ITextModel)children[idx];
-						break;
+						return idx;
 					}
 					idx++;
 				}
-				return idx;
+				return -1;
 			}
 		}
 
@@ -658,7 +658,7 @@ namespace IXLEZA
 						min2X = tmpLineMetrics.originZ - tmpLineMetrics.blackBoxZ;
 						max2X = tmpLineMetrics.originZ;
 
-						metrics.originZ = (metrics.originZ < max2X) ? max2X : maxX;
+						metrics.originZ = (maxX < max2X) ? max2X : maxX;
 						metrics.blackBoxZ = metrics.originZ - ((minX < min2X) ? minX : min2X);
 
 						metrics.cellX = (oldMetrics.cellX < tmpLineMetrics.cellX) ? tmpLineMetrics.cellX : oldMetrics.cellX;
@@ -1279,11 +1279,11 @@ namespace IXLEZA
 					if (models[idx] is ITextModel)
 					{
 						next = (ITextModel)models[idx];
-						break;
+						return idx;
 					}
 					idx++;
 				}
-				return idx;
+				return -1;
 			}
 		}
 
@@ -1856,38 +1856,38 @@ namespace IXLEZA
 							#endregion
 							break;
 					}
-
-					//縦方向表示
-					if (vertical)
-					{
-						float[] matrix = Matrix.GetTranslationMatrix(0f, textMetrics.blackBoxX, 0f);
-						Matrix.Rotate(matrix, -90f, 0f, 0f, 1f);
-
-						FlipMetrics(textMetrics);
-
-						int num = models.Count;
-						if (num > 0)
-						{
-							int j = -1;
-							while (j < num)
-							{
-								j = GetNextTextModel(models, j, out current);
-								if (current == null)
-								{
-									break;
-								}
-								Matrix.TransformVector(current.LayoutPosition.positionWorld, matrix);
-								current.LayoutPosition.RotateOnWorld(-90f, 0f, 0f, 1f);
-							}
-
-							for (int k = 0; k < lineMetrics.Count; k++)
-							{
-								FlipMetrics(lineMetrics[k]);
-							}
-						}
-					}
 					#endregion
 					break;
+			}
+
+			//縦方向表示
+			if (vertical)
+			{
+				float[] matrix = Matrix.GetTranslationMatrix(0f, textMetrics.blackBoxX, 0f);
+				Matrix.Rotate(matrix, -90f, 0f, 0f, 1f);
+
+				FlipMetrics(textMetrics);
+
+				int num = models.Count;
+				if (num > 0)
+				{
+					int j = -1;
+					while (j < num)
+					{
+						j = GetNextTextModel(models, j, out current);
+						if (current == null)
+						{
+							break;
+						}
+						Matrix.TransformVector(current.LayoutPosition.positionWorld, matrix);
+						current.LayoutPosition.RotateOnWorld(-90f, 0f, 0f, 1f);
+					}
+
+					for (int k = 0; k < lineMetrics.Count; k++)
+					{
+						FlipMetrics(lineMetrics[k]);
+					}
+				}
 			}
 		}
 

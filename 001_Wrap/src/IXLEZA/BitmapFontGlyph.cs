@@ -66,7 +66,8 @@ namespace GLSharp
             this.character = character;
             this.fontInfo = new BitmapFontInfo(font);
             this.displayList = new DisplayList(this.character.ToString());
-            WGL.wgl.SelectObject(hDC, font.ToHfont());
+            IntPtr hFont = font.ToHfont();
+            IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
             // ディスプレイリストを作る
             bool use = WGL.wgl.UseFontBitmaps(hDC, this.character, 1, this.displayList.DisplayListNumber);
             if (use == false)
@@ -83,10 +84,15 @@ namespace GLSharp
             format.SetMeasurableCharacterRanges(new CharacterRange[] { new CharacterRange(0, 1) });
 
             SizeF size = g.MeasureString(this.character.ToString(), font, int.MaxValue, format);
+            format.Dispose();
+            g.Dispose();
 
             int[] abc = new int[1];
-            WGL.wgl.SelectObject(hDC, font.ToHfont());
+            WGL.wgl.SelectObject(hDC, hFont);
             WGL.wgl.GetCharWidth32(hDC, this.character, this.character, abc);
+            // 元のフォントに戻し、作ったフォントを破棄する
+            WGL.wgl.SelectObject(hDC, oldFont);
+            WGL.wgl.DeleteObject(hFont);
 
             size.Width = abc[0];
 
@@ -204,13 +210,13 @@ namespace GLSharp
         public int CompareTo(BitmapFontInfo other)
         {
             if (this.name != other.name)
-                return 4;
+                return string.CompareOrdinal(this.name, other.name);
             if (this.style != other.style)
-                return 3;
+                return this.style.CompareTo(other.style);
             if (this.vertical != other.vertical)
-                return 2;
+                return this.vertical.CompareTo(other.vertical);
             if (this.sizeInPoints != other.sizeInPoints)
-                return 1;
+                return this.sizeInPoints.CompareTo(other.sizeInPoints);
             return 0;
         }
 
@@ -370,8 +376,8 @@ namespace GLSharp
                 this.glyphDictionary.Add(bfi, new Dictionary<char, BitmapFontGlyph>());
             }
 
-            length += startChar;
-            for (ushort i = startChar; i < length; i++)
+            int end = startChar + length;
+            for (int i = startChar; i < end; i++)
             {
                 if (!this.glyphDictionary[bfi].ContainsKey((char)i))
                 {

@@ -558,6 +558,7 @@ namespace GLSharp
         {
             this.text = "";
             this.charList.Clear();
+            this.LayOutText(this.layout);
         }
 
         /// <summary>

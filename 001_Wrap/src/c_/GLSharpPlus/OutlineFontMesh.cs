@@ -179,26 +179,28 @@ namespace GLSharp
 			mat.eM21.value = 0;
 			mat.eM22.value = 1;
 			
-			if(c == ' ' || c == (char)0x3000) {
-				WGL.wgl.GetGlyphOutline(hdc, c, WGL.GetGlyphOutlineFormat.METRICS, out metric, 0, IntPtr.Zero, ref mat);
-				gmf.cellIncX = metric.cellIncX * fscale;
-				gmf.cellIncY = metric.cellIncY * fscale;
-				gmf.glyphOrigin.x = (float)metric.glyphOrigin.x.ToFloat() * fscale;
-				gmf.glyphOrigin.y = (float)metric.glyphOrigin.y.ToFloat() * fscale;
-				gmf.blackBoxX = gmf.cellIncX;
-				gmf.blackBoxY = size * fscale;
-				return bound;
-			}
-			
-			// アウトラインをとるにはフォントを選択してやる必要がある。邪魔くせぇ。
-			WGL.wgl.SelectObject(hdc, newf.ToHfont());
-			
-			// メモリ領域を取得
-			int bufSize = (int)WGL.wgl.GetGlyphOutline(hdc, c, WGL.GetGlyphOutlineFormat.NATIVE, out metric, 0, IntPtr.Zero, ref mat);
-			
-			// どうも、この生ポインタで受け取る方法でなければ文字によって落ちるときがあるようだ(例えば「→」)
-			IntPtr memory = System.Runtime.InteropServices.Marshal.AllocHGlobal(bufSize);
+			// アウトラインをとるにはフォントを選択してやる必要がある。邪魔くせぇ。空白の送り量もこのフォントで測る。
+			IntPtr hFont = newf.ToHfont();
+			IntPtr oldFont = WGL.wgl.SelectObject(hdc, hFont);
+			IntPtr memory = IntPtr.Zero;
 			try {
+				if(c == ' ' || c == (char)0x3000) {
+					WGL.wgl.GetGlyphOutline(hdc, c, WGL.GetGlyphOutlineFormat.METRICS, out metric, 0, IntPtr.Zero, ref mat);
+					gmf.cellIncX = metric.cellIncX * fscale;
+					gmf.cellIncY = metric.cellIncY * fscale;
+					gmf.glyphOrigin.x = metric.glyphOrigin.X * fscale;
+					gmf.glyphOrigin.y = metric.glyphOrigin.Y * fscale;
+					gmf.blackBoxX = gmf.cellIncX;
+					gmf.blackBoxY = size * fscale;
+					return bound;
+				}
+				
+				// メモリ領域を取得
+				int bufSize = (int)WGL.wgl.GetGlyphOutline(hdc, c, WGL.GetGlyphOutlineFormat.NATIVE, out metric, 0, IntPtr.Zero, ref mat);
+				
+				// どうも、この生ポインタで受け取る方法でなければ文字によって落ちるときがあるようだ(例えば「→」)
+				memory = System.Runtime.InteropServices.Marshal.AllocHGlobal(bufSize);
+				
 				// アウトライン取得
 				uint retVal;
 				if((retVal = WGL.wgl.GetGlyphOutline(hdc, c, WGL.GetGlyphOutlineFormat.NATIVE, out metric, (uint)bufSize, memory, ref mat)) > 0) {
@@ -270,6 +272,10 @@ namespace GLSharp
 				}
 			} finally {
 				System.Runtime.InteropServices.Marshal.FreeHGlobal(memory);
+				// 元のフォントに戻し、拡大用のフォントを破棄する
+				WGL.wgl.SelectObject(hdc, oldFont);
+				WGL.wgl.DeleteObject(hFont);
+				newf.Dispose();
 			}
 			
 			// 位置情報をコピー
@@ -279,8 +285,8 @@ namespace GLSharp
 			gmf.cellIncX = metric.cellIncX * fscale;
 			gmf.cellIncY = metric.cellIncY * fscale;
 			
-			gmf.glyphOrigin.x = (short)metric.glyphOrigin.x.fract * fscale;
-			gmf.glyphOrigin.y = (short)metric.glyphOrigin.y.fract * fscale;
+			gmf.glyphOrigin.x = metric.glyphOrigin.X * fscale;
+			gmf.glyphOrigin.y = metric.glyphOrigin.Y * fscale;
 			return bound;
 		}
 		

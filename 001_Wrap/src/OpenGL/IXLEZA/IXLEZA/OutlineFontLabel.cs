@@ -79,7 +79,8 @@ namespace GLSharp
 			LineSpace = lineSpace;
 			this.layout = layout;
 
-			WGL.wgl.SelectObject(hDC, font.ToHfont());
+			IntPtr hFont = font.ToHfont();
+			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
 
 			for (int i = 0; i < text.Length; i++)
 			{
@@ -92,6 +93,8 @@ namespace GLSharp
 					throw new Exception("ディスプレイリストの作成に失敗しました。: " + text[i] + " " + font.ToString(), ex);
 				}
 			}
+			WGL.wgl.SelectObject(hDC, oldFont);
+			WGL.wgl.DeleteObject(hFont);
 			LayOutText(this.layout);
 		}
 
@@ -140,7 +143,8 @@ namespace GLSharp
 			verticalText = font.GdiVerticalFont;
 			charList.Clear();
 
-			WGL.wgl.SelectObject(hDC, font.ToHfont());
+			IntPtr hFont = font.ToHfont();
+			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
 
 			for (int i = 0; i < text.Length; i++)
 			{
@@ -153,6 +157,8 @@ namespace GLSharp
 					throw new Exception("ディスプレイリストの作成に失敗しました。: " + text[i] + " " + font.ToString(), ex);
 				}
 			}
+			WGL.wgl.SelectObject(hDC, oldFont);
+			WGL.wgl.DeleteObject(hFont);
 			LayOutText(layout);
 		}
 		/// <summary>
@@ -183,6 +189,7 @@ namespace GLSharp
 		{
 			text = "";
 			charList.Clear();
+			LayOutText(layout);
 		}
 		/// <summary>
 		/// 文字列のインデックスを指定して、文字列を削除します
@@ -216,7 +223,8 @@ namespace GLSharp
 			text = text.Replace("\r", null);
 			text = text.Replace("\t", "    ");
 			this.text += text;
-			WGL.wgl.SelectObject(hDC, font.ToHfont());
+			IntPtr hFont = font.ToHfont();
+			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
 
 			for (int i = 0; i < text.Length; i++)
 			{
@@ -229,6 +237,8 @@ namespace GLSharp
 					throw new Exception("ディスプレイリストの作成に失敗しました。: " + text[i] + " " + font.ToString(), ex);
 				}
 			}
+			WGL.wgl.SelectObject(hDC, oldFont);
+			WGL.wgl.DeleteObject(hFont);
 			LayOutText(layout);
 		}
 
@@ -306,6 +316,7 @@ namespace GLSharp
 
 		public void LayOutText(TextLayout layout)
 		{
+			this.layout = layout;
 			this.textMetrics.Reset();
 			lineMetrics.Clear();
 			if (charList.Count == 0)
@@ -397,7 +408,7 @@ namespace GLSharp
 					textMetrics.cellX = lineX;
 					textMetrics.cellY = lineY;
 
-					textMetrics.cellZ = textMetrics.blackBoxZ = textMetrics.blackBoxZ * lineSpace_;
+					textMetrics.cellZ = textMetrics.blackBoxZ * lineSpace_;
 				}
 				else
 				{

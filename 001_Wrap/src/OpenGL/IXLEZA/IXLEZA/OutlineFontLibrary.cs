@@ -56,9 +56,12 @@ namespace GLSharp
 
 			displayList = new DisplayList(this.character.ToString());
 
-			WGL.wgl.SelectObject(hDC, font.ToHfont());
+			IntPtr hFont = font.ToHfont();
+			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
 
 			bool b = WGL.wgl.UseFontOutlines(hDC, (int)this.character, 1, displayList.DisplayListNumber, deviation, extrusion, format, ref originalGmf);
+			WGL.wgl.SelectObject(hDC, oldFont);
+			WGL.wgl.DeleteObject(hFont);
 			if (!b)
 			{
 				throw new Exception("wgl.UseFontOutlines : ディスプレイリストの作成に失敗しました。: '" + character.ToString() + "' " + font.Name);
@@ -84,7 +87,7 @@ namespace GLSharp
 
 			this.displayList = ofg.displayList;
 			this.originalGmf = ofg.originalGmf;
-			this.gmf = ofg.gmf;
+			this.gmf = ofg.originalGmf;
 			this.extrusion = extrusion;
 			Size = size;
 		}
@@ -167,11 +170,11 @@ namespace GLSharp
 		public int CompareTo(OutlineFontInfo other)
 		{
 			if (this.name != other.name)
-				return 3;
+				return string.CompareOrdinal(this.name, other.name);
 			if (this.style != other.style)
-				return 2;
+				return this.style.CompareTo(other.style);
 			if (this.vertical != other.vertical)
-				return 1;
+				return this.vertical.CompareTo(other.vertical);
 
 			return 0;
 		}

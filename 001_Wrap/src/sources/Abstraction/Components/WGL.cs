@@ -63,6 +63,12 @@ namespace WGL
         
         [DllImport("gdi32.dll")]
         public static extern IntPtr SelectObject(IntPtr hdc, IntPtr hObj);
+
+        /// <summary>
+        /// Deletes a GDI object, such as the font that System.Drawing.Font.ToHfont() made, once it is no longer selected.
+        /// </summary>
+        [DllImport("gdi32.dll")]
+        public static extern bool DeleteObject(IntPtr hObject);
         
         /// <summary>
         /// Retrieves the outline or bitmap for a character in the TrueType font that is selected into the specified device context. *UNICODE*

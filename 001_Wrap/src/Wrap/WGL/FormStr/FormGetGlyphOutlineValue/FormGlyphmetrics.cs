@@ -12,9 +12,8 @@ namespace WGL
 		public int blackBoxX;
 		/// <summary>Height of grid fit.</summary>
 		public int blackBoxY;
-		/// <summary>Origin of grid fit.</summary>
-		[MarshalAs(UnmanagedType.Struct)]
-		public POINTFX glyphOrigin;
+		/// <summary>Origin of grid fit, in whole device units (a POINT).</summary>
+		public System.Drawing.Point glyphOrigin;
 		/// <summary>X incremental.</summary>
 		public Int16 cellIncX;
 		/// <summary>Y incremental.</summary>
