@@ -299,11 +299,8 @@ namespace IXLEZA
 			Model child;
 			for(int i=0; i<children.Count;i++)
 			{
-				if(children[i] is MeshModel)
-				{
-					 child =children[i];
-					child.ReGenListWithChildren();
-				}
+				child =children[i];
+				child.ReGenListWithChildren();
 			}
 		}
 
@@ -559,7 +556,7 @@ namespace IXLEZA
 		/// <returns>検索の結果、最上位の親モデルを見つけた場合は、そのインスタンスを返します｡</returns>
 		public Model FindParent(string childName)
 		{
-			if(this.name == null)
+			if(childName == null)
 				throw new System.ArgumentNullException("childName", "引数がnullです。");
 			Model parent = null;
 			int i = -1;
@@ -590,7 +587,7 @@ namespace IXLEZA
 		/// <returns>検索の結果、最上位の親モデルを見つけた場合は、そのインスタンスを返します｡</returns>
 		public Model FindParent(Model child)
 		{
-			if(name == "" || name == null)
+			if(child == null)
 				throw new System.ArgumentNullException("child", "引数がnullです。");
 			Model parent = null;
 			int i = -1;

@@ -224,7 +224,7 @@ namespace IXLEZA
 		/// <param name="model">挿入するモデル</param>
 		public void Insert(int index, Model model)
 		{	
-			if( index < 0 ||  models.Length <= index)
+			if( index < 0 ||  models.Length < index)
 			{
 				throw new System.ArgumentOutOfRangeException("index", "インデックスの範囲外です。");
 			}
@@ -238,7 +238,7 @@ namespace IXLEZA
 			}
 			models[index] = model;
 			
-			for( ; i < models.Length; i ++)
+			for(i = index + 1; i < models.Length; i ++)
 			{
 				models[i] = tmp[i-1];
 			}
@@ -427,7 +427,7 @@ namespace IXLEZA
 		/// </summary>
 		public object Clone()
 		{
-			ModelCollection collection = new ModelCollection(parent, models);
+			ModelCollection collection = new ModelCollection(parent, (Model[])models.Clone());
 			
 			return collection;
 		}
@@ -437,7 +437,7 @@ namespace IXLEZA
 		/// </summary>
 		public object Clone(Model parent)
 		{
-			ModelCollection collection = new ModelCollection(parent, models);
+			ModelCollection collection = new ModelCollection(parent, (Model[])models.Clone());
 			return collection;
 		}
 
