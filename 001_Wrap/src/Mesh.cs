@@ -178,6 +178,7 @@ namespace GLSharp {
 			int[] refCount = new int[vertexes.Count];
 			int vertex;
 			for (int i = from; i <= to; i++) {
+				if (primitives[i].vertexIndex.Length < 3) continue;
 				for (int j = 0; j < primitives[i].vertexIndex.Length; j++) {
 					vertex = primitives[i].vertexIndex[j];
 					refCount[vertex]++;
@@ -406,12 +407,12 @@ namespace GLSharp {
 			);
 			primitives.Sort(
 				delegate(Primitive prim1, Primitive prim2) {
-					if (prim1.material == null) return System.Int32.MinValue;
-					if (prim2.material == null) return System.Int32.MaxValue;
-					if (prim1 == prim2) return 0;
-					int s = (int)(prim2.material.Color[3] * 1e+9f) - (int)(prim1.material.Color[3] * 1e+9f);
+					if (prim1.material == prim2.material) return 0;
+					if (prim1.material == null) return -1;
+					if (prim2.material == null) return 1;
+					int s = prim2.material.Color[3].CompareTo(prim1.material.Color[3]);
 					if (s != 0) return s;
-					return prim1.material.GetHashCode() - prim2.material.GetHashCode();
+					return prim1.material.GetHashCode().CompareTo(prim2.material.GetHashCode());
 				}
 			);
 		}
@@ -1369,7 +1370,7 @@ namespace GLSharp {
 									vertIndex = primitives[i].vertexIndex[j1];
 									GL.gl.Vertex3(vertexes[vertIndex]);
 									vertIndex = primitives[i].vertexIndex[0];
-									GL.gl.Normal(primitives[i].vertexNormal[0]);
+									GL.gl.Normal(primitives[i].faceNormal);
 									GL.gl.Vertex3(vertexes[vertIndex]);
 								}
 								if (i >= n - 1) break;
@@ -1525,6 +1526,7 @@ namespace GLSharp {
 			
 			r.vertexes = ArrayCloner.CloneCloneable(this.vertexes);
 			r.primitives = ArrayCloner.CloneCloneable(this.primitives);
+			r.materials = ArrayCloner.CloneCloneable(this.materials);
 			
 			int mIndex;
 			int n = r.primitives.Count;

@@ -76,7 +76,7 @@ namespace GLSharp
         {
             if (disposed)
             {
-                throw new Exception("このレンダリングコンテキストはすでに破棄されています。");
+                return;
             }
             try
             {
@@ -94,7 +94,10 @@ namespace GLSharp
             finally
             {
                 this.disposed = true;
-                currentContext = null;
+                if (currentContext == this)
+                {
+                    currentContext = null;
+                }
             }
         }
 

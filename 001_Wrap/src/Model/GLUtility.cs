@@ -89,6 +89,7 @@ namespace GLSharp
                 name = Path.GetFileNameWithoutExtension(textureImageFilePath);
                 texture = new Bitmap(textureImageFilePath);
                 GLGenTexture(texture, buildMipmaps);
+                texture.Dispose();
             }
             catch (Exception ex)
             {
@@ -152,6 +153,17 @@ namespace GLSharp
             width = bmp.Width;
             height = bmp.Height;
             byte[] texImageByteArray = ConvertBitmapToByteArrayRGBA(bmp);
+            if (format == TexPixelFormat.RGB)
+            {
+                // RGB のテクスチャにはアルファ値を除いて 3 バイトずつ渡す
+                compornents = 3;
+                byte[] rgb = new byte[width * height * 3];
+                for (int i = 0; i < width * height; i++)
+                {
+                    Array.Copy(texImageByteArray, i * 4, rgb, i * 3, 3);
+                }
+                texImageByteArray = rgb;
+            }
             GLGenTexture(texImageByteArray, compornents, width, height, border, format, buildMipmap);
         }
 
@@ -244,6 +256,12 @@ namespace GLSharp
                 format, pixelType, texImageByteArray);
             if (err != 0)
                 throw new Exception(glu.GetGLUError().ToString());
+            // GLU は 2 の累乗の大きさに拡大縮小するので、できたテクスチャの大きさを読む
+            int[] size = new int[1];
+            gl.GetTexLevelParameter(GetTexLevelTarget.TEXTURE_2D, 0, GetTextureParameter.TEXTURE_WIDTH, size);
+            width = size[0];
+            gl.GetTexLevelParameter(GetTexLevelTarget.TEXTURE_2D, 0, GetTextureParameter.TEXTURE_HEIGHT, size);
+            height = size[0];
             mipmapGened = true;
         }
 
@@ -283,6 +301,7 @@ namespace GLSharp
 
 			Marshal.Copy(bmpdata.Scan0, imageByteArray, 0, imageByteArray.Length); 
 			bmp.UnlockBits(bmpdata);
+			bmp.RotateFlip(RotateFlipType.Rotate180FlipX);
 			for (int i = 0; i < width * height; i++)
 			{
 				int j = i * 4;
@@ -308,8 +327,9 @@ namespace GLSharp
 						
             wgl.MakeCurrent(hDC, hRC);
 			
-            // 画像データを取得する
-            byte[] imageByteArray = new byte[width * height * compornents];
+            // 画像データを取得する。RGBA は 4 バイト、RGB は 3 バイトずつ返る
+            int pixelBytes = (format == TexPixelFormat.RGBA) ? 4 : 3;
+            byte[] imageByteArray = new byte[width * height * pixelBytes];
             gl.PixelStore(PixelStoreType.PACK_ALIGNMENT, 1);
             Bind();
             gl.GetTexImage(target, level, format, pixelType, imageByteArray);
@@ -319,7 +339,7 @@ namespace GLSharp
             // Bitmapに変換する
             // データにはBGRでデータが入っている
             byte tempB, blue, red;
-            if (compornents == 4 && format == TexPixelFormat.RGBA)
+            if (format == TexPixelFormat.RGBA)
             {
                 for (int i = 0; i < imageByteArray.Length; i += 4)
                 {
@@ -332,7 +352,7 @@ namespace GLSharp
                     imageByteArray[i + 2] = red;
                 }
             }
-            else if (compornents == 3 && format == TexPixelFormat.RGB)
+            else if (format == TexPixelFormat.RGB)
             {
                 for (int i = 0; i < imageByteArray.Length; i += 3)
                 {
@@ -359,7 +379,11 @@ namespace GLSharp
                     System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
             }
-            Marshal.Copy(imageByteArray, 0, bmpdata.Scan0, imageByteArray.Length);
+            // ビットマップの行は 4 バイト境界に揃えられているので 1 行ずつ写す
+            for (int y = 0; y < height; y++)
+            {
+                Marshal.Copy(imageByteArray, y * width * pixelBytes, IntPtr.Add(bmpdata.Scan0, y * bmpdata.Stride), width * pixelBytes);
+            }
             bmp.UnlockBits(bmpdata);
             bmp.RotateFlip(RotateFlipType.Rotate180FlipX);
 
@@ -369,7 +393,10 @@ namespace GLSharp
         /// <summary>テクスチャをビットマップのファイルとして保存します。</summary>
         public void SaveAsImageFile(string filePath, ImageFormat format)
         {
-            ToBitmap().Save(filePath, format);
+            using (Bitmap bmp = ToBitmap())
+            {
+                bmp.Save(filePath, format);
+            }
         }
 
         #region IDisposable, ICloneable メンバ
@@ -853,7 +880,7 @@ namespace GLSharp
             result = Vector.GetTranslated(vertex, positionWorld);
             Matrix.TransformVector(result, rotationMatrixWorld);
             Vector.Translate(result, positionLocal);
-            Matrix.TransformVector(result, rotationMatrixWorld);
+            Matrix.TransformVector(result, rotationMatrixLocal);
             Vector.Scale(result, scale);
             return result;
         }
@@ -863,7 +890,7 @@ namespace GLSharp
             Vector.Translate(vertex, positionWorld);
             Matrix.TransformVector(vertex, rotationMatrixWorld);
             Vector.Translate(vertex, positionLocal);
-            Matrix.TransformVector(vertex, rotationMatrixWorld);
+            Matrix.TransformVector(vertex, rotationMatrixLocal);
             Vector.Scale(vertex, scale);
         }
 

@@ -692,7 +692,7 @@ namespace IXLEZA
             if ((ptr = line.IndexOf("tex(")) > 0)
             {
                 ptr += 4;
-                end = line.IndexOf(")", ptr);
+                end = line.IndexOf("\")", ptr + 1) + 1;
                 string texFileName = line.Substring(ptr, end - ptr).Trim(new Char[] { '"' });
                 
                 try
@@ -996,6 +996,7 @@ namespace IXLEZA
                 // 各モデルのモデルヒエラルキーを取得        
                 for (int i = 0; i < models.Length; i++)
                 {
+                    if (models[i] == null) continue;
                     List<Model> ml = models[i].ToModelList();
                     modelList.AddRange(ml);
                 }
@@ -1147,12 +1148,12 @@ namespace IXLEZA
         private static void WriteMaterial(StreamWriter sw, GLSharp.Material mat, string materialName, string saveFilePath, bool genTexImageFile)
         {            
             sw.Write("\t{0} col({1} {2} {3} {4}) dif({5}) amb({6}) emi({7}) spc({8}) power({9})", "\"" + materialName + "\"", mat.Color[0], mat.Color[1], mat.Color[2], mat.Color[3], mat.DiffuseRate, mat.AmbientRate, mat.EmissionRate, mat.SpecularRate, mat.shininess);
-            if (mat.texture != null)
+            if (mat.texture != null && (genTexImageFile || mat.texture.ImageFilePath != null))
             {
                 string name = null;
                 if (genTexImageFile)
                 {
-                    name = Path.GetDirectoryName(saveFilePath) + mat.texture.name;
+                    name = Path.Combine(Path.GetDirectoryName(saveFilePath), mat.texture.name);
                     if (File.Exists(name + ".png"))
                     {
                         int i;
@@ -1288,9 +1289,11 @@ namespace IXLEZA
                 }
                 if (prim.vertexColor != null)
                 {
-                    uint col = (uint)(prim.vertexColor[0][0] * 255) + (((uint)(prim.vertexColor[0][1] * 255)) << 8) + (((uint)(prim.vertexColor[0][2] * 255) << 16)) + (((uint)(prim.vertexColor[0][3] * 255)) << 24);
-                    sw.Write(" COL( " + col.ToString());
-                    for (int j = 1; j < prim.vertexColor.Length; j++)
+                    // 頂点の並びと同じく逆順に書く
+                    int last = prim.vertexColor.Length - 1;
+                    uint col = (uint)(prim.vertexColor[last][0] * 255) + (((uint)(prim.vertexColor[last][1] * 255)) << 8) + (((uint)(prim.vertexColor[last][2] * 255) << 16)) + (((uint)(prim.vertexColor[last][3] * 255)) << 24);
+                    sw.Write(" COL(" + col.ToString());
+                    for (int j = last - 1; j >= 0; j--)
                     {
                         col = (uint)(prim.vertexColor[j][0] * 255) + (((uint)(prim.vertexColor[j][1] * 255)) << 8) + (((uint)(prim.vertexColor[j][2] * 255) << 16)) + (((uint)(prim.vertexColor[j][3] * 255)) << 24);                        
                         sw.Write(" " + col.ToString());

@@ -247,15 +247,15 @@ namespace GLSharp
 			float cb = (float)System.Math.Cos(bank);
 			float sb = (float)System.Math.Sin(bank);
 			
-			transform[0] = cp * ch * cb - sp * sb;
-			transform[1] = sp * ch * cb + cp * sb;
-			transform[2] = -sh * cb;
-			transform[4] = -cp * ch * sb - sp * cb;
-			transform[5] = -sp * ch * sb + cp * cb;
-			transform[6] = sh * sb;
-			transform[8] = cp * sh;
-			transform[9] = sp * sh;
-			transform[10] = ch;
+			transform[0] = ch * cb + sh * sp * sb;
+			transform[1] = cp * sb;
+			transform[2] = -sh * cb + ch * sp * sb;
+			transform[4] = -ch * sb + sh * sp * cb;
+			transform[5] = cp * cb;
+			transform[6] = sh * sb + ch * sp * cb;
+			transform[8] = sh * cp;
+			transform[9] = -sp;
+			transform[10] = ch * cp;
 			transform[15] = 1;
 			
 			return transform;
@@ -298,23 +298,22 @@ namespace GLSharp
 		public static float[] GetRPYAngleFromRotationMatrix([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst=16)] float[] rotation) {
 			float[] angle = new float[3];
 			
-			angle[1] = -(float)System.Math.Asin(rotation[6]);
+			angle[1] = -(float)System.Math.Asin(rotation[2]);
 			
 			float cp = (float)System.Math.Cos(angle[1]);
 			
 			if(cp == 0) {
-				angle[2] = (float)System.Math.Atan2(-rotation[8], rotation[0]);
-				angle[0] = 0;
+				angle[0] = (float)System.Math.Atan2(-rotation[4], rotation[5]);
+				angle[2] = 0;
 				angle[0] *= dpr;
 				angle[1] *= dpr;
 				angle[2] *= dpr;
 			} else {
-				angle[2] = (float)System.Math.Atan2(rotation[2], rotation[10]);
-				angle[0] = (float)System.Math.Asin(rotation[4] / cp);
+				angle[2] = (float)System.Math.Atan2(rotation[6], rotation[10]);
+				angle[0] = (float)System.Math.Atan2(rotation[1], rotation[0]);
 				angle[0] *= dpr;
 				angle[1] *= dpr;
 				angle[2] *= dpr;
-				if(rotation[5] < 0) angle[0] = 180 - angle[0];
 			}
 			return angle;
 		}

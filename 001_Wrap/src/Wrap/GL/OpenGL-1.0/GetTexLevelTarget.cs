@@ -3,5 +3,6 @@ namespace GL
 {
     [Flags]
     public enum GetTexLevelTarget : uint {
+        TEXTURE_2D = 3553,
     }
 }

@@ -3,5 +3,7 @@ namespace GL
 {
     [Flags]
     public enum GetTextureParameter : uint {
+        TEXTURE_WIDTH = 4096,
+        TEXTURE_HEIGHT = 4097,
     }
 }
