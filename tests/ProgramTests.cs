@@ -129,7 +129,7 @@ public class ProgramTests
 	[Fact]
 	public void SavedWorkStateLoadsIntoANewForm()
 	{
-		string path;
+		string path, rtf;
 		using (StringMQOBuilder form = Start())
 		{
 			OpenGLControl view = View(form);
@@ -137,6 +137,8 @@ public class ProgramTests
 			view.cam.LookAt(new float[] { 10, -20, 300 }, new float[] { 0, 0, 0 }, new float[] { 0, 0.5f, 1 });
 			view.light0.direction = new float[] { 0.5f, 0, -1 };
 			Get<Material>(form, "material").DiffuseRate = 0.25f;
+			// a texture made in memory has no file to name
+			Get<Material>(form, "material").texture = new Texture2D(new Bitmap(2, 2), "painted", false);
 			TextToolBox ttb = Get<TextToolBox>(form, "ttb");
 			ttb.RTB.Text = "Save me";
 			ttb.SelectedLayout = TextLayout.Center;
@@ -144,10 +146,13 @@ public class ProgramTests
 			form.RebuildModelRTF();
 			path = Path.Combine(Environment.CurrentDirectory, "state.smbd");
 			FileIO("Save", form, path);
+			rtf = Get<string>(form, "rtfText");
 		}
 		using (StringMQOBuilder form = Start())
 		{
 			FileIO("Load", form, path);
+			// the RTF's own last line is a lone "}", as is the end of its region
+			Assert.Equal(rtf.Replace("\r\n", "\n").TrimEnd(), Get<string>(form, "rtfText").Replace("\r\n", "\n").TrimEnd());
 			Call(form, "SetValuesToToolBoxes");
 			form.RebuildModelRTF();
 
@@ -160,6 +165,13 @@ public class ProgramTests
 			Assert.Equal("Saveme", Letters(form));
 			Assert.Equal(TextLayout.Center, Get<TextLayout>(form, "layout"));
 			Assert.Equal(12.5f, Get<TextToolBox>(form, "ttb").Extrusion);
+
+			string image = Path.Combine(Directory.CreateDirectory("images (1)").FullName, "red.png");
+			new Bitmap(2, 2).Save(image, System.Drawing.Imaging.ImageFormat.Png);
+			Get<Material>(form, "material").texture = new Texture2D(image, false);
+			FileIO("Save", form, path);
+			FileIO("Load", form, path);
+			Assert.Equal(image, Get<Material>(form, "material").texture.ImageFilePath);
 
 			Assert.Throws<FileNotFoundException>(() => FileIO("Load", form, Path.Combine(Environment.CurrentDirectory, "missing.smbd")));
 			File.WriteAllText("other.smbd", "Metasequoia Document\r\n");

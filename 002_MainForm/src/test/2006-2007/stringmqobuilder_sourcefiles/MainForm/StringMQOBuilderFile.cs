@@ -112,14 +112,10 @@ namespace MQOString
 					"\"" + materialName + "\"", mat.Color[0], mat.Color[1], mat.Color[2], mat.Color[3],
 					mat.DiffuseRate, mat.AmbientRate, mat.EmissionRate, mat.SpecularRate, mat.shininess);
 
-				if (mat.texture != null)
+				if (mat.texture != null && mat.texture.ImageFilePath != null)
 				{
-					string texImageFilePath = null;
-					if (mat.texture.ImageFilePath != null)
-					{
-						texImageFilePath = mat.texture.ImageFilePath;
-						sw.Write(" tex(\"{0}\")\r\n", texImageFilePath);
-					}
+					string texImageFilePath = mat.texture.ImageFilePath;
+					sw.Write(" tex(\"{0}\")\r\n", texImageFilePath);
 				}
 				else
 				{
@@ -336,7 +332,7 @@ namespace MQOString
 				if (s > 0)
 				{
 					s += 4;
-					e = buf.IndexOf(")", s);
+					e = buf.IndexOf("\")", s + 1) + 1;
 					val = buf.Substring(s, e - s);
 					val = val.Trim('"');
 
@@ -373,13 +369,43 @@ namespace MQOString
 					return "";
 				}
 
+				// RTF の最後の行も "}" なので、領域の終わりは RTF の波括弧の組が閉じたところで見分ける
 				rtfText = buf;
-				while ((buf = sr.ReadLine()) != DocumentRegionEndWord)
+				int depth = CountGroups(buf);
+				while (depth > 0 && (buf = sr.ReadLine()) != null)
 				{
 					rtfText = rtfText + "\r\n" + buf;
+					depth += CountGroups(buf);
+				}
+				if (depth < 0)
+				{
+					// 領域の終わりが RTF の最後の行に続いている
+					rtfText = rtfText.Substring(0, rtfText.LastIndexOf(DocumentRegionEndWord));
+				}
+				else
+				{
+					sr.ReadLine();
 				}
 
 				return rtfText;
+			}
+
+			/// <summary>
+			/// 行の中で開いた RTF の組の数から閉じた組の数を引いた数を返します。\{ \} \\ は文字として数えません。
+			/// </summary>
+			private static int CountGroups(string line)
+			{
+				int depth = 0;
+				for (int i = 0; i < line.Length; i++)
+				{
+					if (line[i] == '\\')
+						i++;
+					else if (line[i] == '{')
+						depth++;
+					else if (line[i] == '}')
+						depth--;
+				}
+				return depth;
 			}
 
 			private static void LoadLayout(StringMQOBuilder form, StreamReader sr)

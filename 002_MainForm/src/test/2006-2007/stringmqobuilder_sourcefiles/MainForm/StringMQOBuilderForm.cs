@@ -233,7 +233,7 @@ namespace MQOString
 
 		private void menuItemCapture_Click(object sender, EventArgs e)
 		{
-			this.saveMQODialog.FileName = "";
+			this.saveImageDialog.FileName = "";
 			if (this.saveImageDialog.ShowDialog() == DialogResult.OK)
 			{
 				try
@@ -259,8 +259,10 @@ namespace MQOString
 							saveFormat = ImageFormat.Gif;
 							break;
 					}
-					Bitmap image = this.modelView.CaptureBackBuffer(delAlphaValues);
-					image.Save(this.saveImageDialog.FileName, saveFormat);
+					using (Bitmap image = this.modelView.CaptureBackBuffer(delAlphaValues))
+					{
+						image.Save(this.saveImageDialog.FileName, saveFormat);
+					}
 				}
 				catch (Exception ex)
 				{
