@@ -10,7 +10,7 @@ public class WrapperTests
 	public void StringsAndStatesComeBackAsTheLibrariesGiveThem()
 	{
 		Assert.Equal("out of memory", GLU.glu.ErrorString(GLU.GLUErrors.OUT_OF_MEMORY));
-		Assert.Matches(@"^\d+\.\d+", GLU.glu.GetString(GLU.Stringname.VERSION));
+		Assert.Matches(@"^\d+\.\d+", GLU.glu.GetString(GLU.StringName.VERSION));
 
 		using (GLWindow window = new GLWindow())
 		{

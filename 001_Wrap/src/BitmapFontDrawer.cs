@@ -124,24 +124,24 @@ namespace GLSharp
 
                     if (text[i] == '\t')
                     {
-                        BitmapFontGlyph font_tmp2 = dictionary[font, ' '];
+                        BitmapFontGlyph spaceGlyph = dictionary[font, ' '];
 
                         const int TAB_WIDTH = 4;
                         for (int tmp = 0; tmp < TAB_WIDTH; tmp++)
                         {
-                            font_tmp2.displayList.CallList();
-                            float length = font_tmp2.originalGmf.cellIncX * this.charSpace;
+                            spaceGlyph.displayList.CallList();
+                            float length = spaceGlyph.originalGmf.cellIncX * this.charSpace;
                             GL.gl.Bitmap(length, 0);
-                            returnLength += font_tmp2.originalGmf.cellIncX * this.charSpace_1;
+                            returnLength += spaceGlyph.originalGmf.cellIncX * this.charSpace_1;
                         }
                     }
                     else
                     {
-                        BitmapFontGlyph font_tmp = dictionary[font, text[i]];
-                        font_tmp.displayList.CallList();
-                        float length = font_tmp.originalGmf.cellIncX * this.charSpace;
+                        BitmapFontGlyph glyph = dictionary[font, text[i]];
+                        glyph.displayList.CallList();
+                        float length = glyph.originalGmf.cellIncX * this.charSpace;
                         GL.gl.Bitmap(length, 0);
-                        returnLength += font_tmp.originalGmf.cellIncX * this.charSpace_1;
+                        returnLength += glyph.originalGmf.cellIncX * this.charSpace_1;
                     }
                 }
             }

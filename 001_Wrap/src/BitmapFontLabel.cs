@@ -135,7 +135,7 @@ namespace GLSharp
         /// <summary>
         /// 先頭文字のオフセット <c>new PointF (0, 0)</c> が左下端になるので、これで開始位置を揃える
         /// </summary>
-        private PointF fistCharOffset;
+        private PointF firstCharOffset;
 
         /// <summary>
         /// テキスト全体の情報
@@ -285,7 +285,7 @@ namespace GLSharp
                 case TextLayout.Left:
                 case TextLayout.Center:
                 case TextLayout.Right:
-                    GL.gl.Bitmap(fistCharOffset.X, fistCharOffset.Y);
+                    GL.gl.Bitmap(firstCharOffset.X, firstCharOffset.Y);
                     for (int i = 0; i < this.charList.Count; i++)
                     {
                         this.charList[i].Draw();
@@ -313,8 +313,8 @@ namespace GLSharp
             this.layout = layout;
             this.textMetrics.Reset();
             this.lineMetrics.Clear();
-            this.fistCharOffset.X = 0;
-            this.fistCharOffset.Y = 0;
+            this.firstCharOffset.X = 0;
+            this.firstCharOffset.Y = 0;
             if (this.charList.Count == 0)
             {
                 return;
@@ -490,7 +490,7 @@ namespace GLSharp
                     break;
                 case TextLayout.Center:
                     {
-                        this.fistCharOffset.X = this.textMetrics.blackBoxX / 2f - this.lineMetrics[0].blackBoxX / 2f;
+                        this.firstCharOffset.X = this.textMetrics.blackBoxX / 2f - this.lineMetrics[0].blackBoxX / 2f;
 
                         int j = 0;
                         for (int i = 0; i < this.charList.Count; i++)
@@ -514,7 +514,7 @@ namespace GLSharp
                     break;
                 case TextLayout.Right:
                     {
-                        this.fistCharOffset.X = this.textMetrics.blackBoxX - this.lineMetrics[0].blackBoxX;
+                        this.firstCharOffset.X = this.textMetrics.blackBoxX - this.lineMetrics[0].blackBoxX;
 
                         int j = 0;
                         for (int i = 0; i < this.charList.Count; i++)

@@ -22,15 +22,15 @@ namespace GLSharp
         public uint ID { get { return id[0]; } }
         public Tex2DTarget Target { get { return this.target; } }
         public int Level { get { return level; } }
-        /// <summary>chanel数</summary>
-        public int Compornents { get { return compornents; } }
+        /// <summary>channel数</summary>
+        public int Components { get { return components; } }
         public int Width { get { return width; } }
         public int Height { get { return height; } }
         public int Border { get { return border; } }
         public TexPixelFormat Format { get { return format; } }
         public PixelType Type { get { return pixelType; } }
         /// <summary>テクスチャオブジェクトを作成成功した場合、true</summary>
-        public bool TextureGened { get { return this.genTexure; } }
+        public bool TextureGened { get { return this.genTexture; } }
         /// <summary>MIPMAPを作成成功していたら、true</summary>
         public bool MipmapGened { get { return this.mipmapGened; } }
 
@@ -51,19 +51,19 @@ namespace GLSharp
         private readonly Tex2DTarget target = Tex2DTarget.TEXTURE_2D;
         private string imageFilePath = null;
         private int level = 0;
-        private int compornents = 4;
+        private int components = 4;
         private int width = 0;
         private int height = 0;
         private int border = 0;
         private TexPixelFormat format = TexPixelFormat.RGBA;
         private PixelType pixelType = PixelType.UNSIGNED_BYTE;
-        private bool genTexure = false;
+        private bool genTexture = false;
         private bool mipmapGened = false;
         private bool disposed = false;
         public readonly IntPtr hDC = IntPtr.Zero;
         public readonly IntPtr hRC = IntPtr.Zero;
         public bool textureMatrixEnabled = false;
-        public Position textureMatirx = new Position();
+        public Position textureMatrix = new Position();
         private bool texGenEnabled = false;
         private TexGenMode texGenMode = TexGenMode.OBJECT_LINEAR;
         #endregion
@@ -128,7 +128,7 @@ namespace GLSharp
             GLGenTexture(texture, buildMipmaps);
         }
 
-        public Texture2D(byte[] texture, int compornents, int width, int height, int border,
+        public Texture2D(byte[] texture, int components, int width, int height, int border,
             TexPixelFormat format, string name, bool buildMipmaps)
         {
             hDC = wgl.GetCurrentDC();
@@ -138,13 +138,13 @@ namespace GLSharp
                    "現在のレンダリングコンテキストが無効です。");
 
             this.name = name;
-            this.compornents = compornents;
+            this.components = components;
             this.width = width;
             this.height = height;
             this.border = border;
             this.format = format;
 
-            GLGenTexture(texture, compornents, width, height, border, format, buildMipmaps);
+            GLGenTexture(texture, components, width, height, border, format, buildMipmaps);
         }
         #endregion
 
@@ -156,7 +156,7 @@ namespace GLSharp
             if (format == TexPixelFormat.RGB)
             {
                 // RGB のテクスチャにはアルファ値を除いて 3 バイトずつ渡す
-                compornents = 3;
+                components = 3;
                 byte[] rgb = new byte[width * height * 3];
                 for (int i = 0; i < width * height; i++)
                 {
@@ -164,10 +164,10 @@ namespace GLSharp
                 }
                 texImageByteArray = rgb;
             }
-            GLGenTexture(texImageByteArray, compornents, width, height, border, format, buildMipmap);
+            GLGenTexture(texImageByteArray, components, width, height, border, format, buildMipmap);
         }
 
-		private void GLGenTexture(byte[] imageByteArray, int compornents, int width, int height, 
+		private void GLGenTexture(byte[] imageByteArray, int components, int width, int height, 
 			int border, TexPixelFormat format, bool buildMipmaps)
         {
             this.width = width;
@@ -186,8 +186,8 @@ namespace GLSharp
             else
             {
                 CheckSizeAndScale(ref imageByteArray, this.format, ref this.width, ref this.height,
-                    this.compornents, this.pixelType);
-                gl.TexImage2D(target, level, compornents, this.width, this.height, border, format, pixelType, imageByteArray);
+                    this.components, this.pixelType);
+                gl.TexImage2D(target, level, components, this.width, this.height, border, format, pixelType, imageByteArray);
             }
 
             // テクスチャパラメータのセット
@@ -202,7 +202,7 @@ namespace GLSharp
                 gl.TexParameter(TexTarget.TEXTURE_2D, TexParamName.TEXTURE_MAG_FILTER, TexMinFilter.LINEAR);
             }
 
-            genTexure = true;
+            genTexture = true;
         }
 
         /// <summary>テクスチャをバインドします。</summary>
@@ -233,7 +233,7 @@ namespace GLSharp
             gl.MatrixMode(MatrixMode.TEXTURE);
             gl.LoadIdentity();
             if (textureMatrixEnabled)
-                this.textureMatirx.ApplyPosition();
+                this.textureMatrix.ApplyPosition();
             gl.MatrixMode(MatrixMode.MODELVIEW);
         }
 
@@ -252,7 +252,7 @@ namespace GLSharp
 
         private void BuildMipMaps(byte[] texImageByteArray)
         {
-            int err = glu.Build2DMipmaps(Tex2DTarget.TEXTURE_2D, compornents, width, height,
+            int err = glu.Build2DMipmaps(Tex2DTarget.TEXTURE_2D, components, width, height,
                 format, pixelType, texImageByteArray);
             if (err != 0)
                 throw new Exception(glu.GetGLUError().ToString());
@@ -266,7 +266,7 @@ namespace GLSharp
         }
 
         private static void CheckSizeAndScale(ref byte[] texture, TexPixelFormat format, ref int width, ref int height, 
-            int compornents, PixelType pixelType)
+            int components, PixelType pixelType)
         {
             float fWidth = (float)Math.Log(width, 2);
             float fHeight = (float)Math.Log(height, 2);
@@ -281,7 +281,7 @@ namespace GLSharp
                 if (fmHeight > 0f)
                     newHeight = (int)Math.Pow(2, (int)fHeight);
 
-                byte[] newTexture = new byte[newWidth * newHeight * compornents];
+                byte[] newTexture = new byte[newWidth * newHeight * components];
                 glu.ScaleImage(format, width, height, pixelType, texture, newWidth, newHeight, pixelType, newTexture);
 
                 width = newWidth;
@@ -432,13 +432,13 @@ namespace GLSharp
 
             wgl.MakeCurrent(hDC, hRC);
 
-            byte[] imageByteArray = new byte[width * height * compornents];
+            byte[] imageByteArray = new byte[width * height * components];
             Bind();
             gl.GetTexImage(target, level, format, pixelType, imageByteArray);
 
             wgl.MakeCurrent(currentDC, currentRC);
 
-            return new Texture2D(imageByteArray, this.compornents, width, height, border, format, name, mipmapGened);
+            return new Texture2D(imageByteArray, this.components, width, height, border, format, name, mipmapGened);
         }
 
         #endregion

@@ -45,7 +45,7 @@ namespace GLSharp
         /// <summary>
         /// ディフォルトの鏡面反射の鋭さ（shininess）です。
         /// </summary>        
-        public static float defaultShinnes = 50.0f;
+        public static float defaultShininess = 50.0f;
         /// <summary>
         /// ワールド空間をライティングするスペキュラ光線の反射係数を保持します。
         /// </summary>
@@ -217,7 +217,7 @@ namespace GLSharp
         /// <param name="color">color 成分（red, green, blue を float 値に変換したもの）</param>
         /// <param name="a">alpha alpha 成分（不透明度）</param>
         public Material(string name, Color color, float a)
-            : this(name, color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes)
+            : this(name, color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess)
         {
         }
 
@@ -276,7 +276,7 @@ namespace GLSharp
         /// <param name="a">alpha 成分（不透明度）</param>
         /// <param name="texture">テクスチャ</param>
         public Material(string name, Color color, float a, Texture2D texture)
-            : this(name, color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes, texture)
+            : this(name, color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess, texture)
         {
         }
 
@@ -289,7 +289,7 @@ namespace GLSharp
         /// <param name="b">blue 成分</param>
         /// <param name="a">alpha 成分（不透明度）</param>
         public Material(string name, float r, float g, float b, float a)
-            : this(name, r, g, b, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes)
+            : this(name, r, g, b, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess)
         {
         }
 
@@ -303,7 +303,7 @@ namespace GLSharp
         /// <param name="a">alpha 成分（不透明度）</param>
         /// <param name="texture">テクスチャ</param>
         public Material(string name, float r, float g, float b, float a, Texture2D texture)
-            : this(name, r, g, b, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes, texture)
+            : this(name, r, g, b, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess, texture)
         {
 
         }
@@ -370,7 +370,7 @@ namespace GLSharp
         /// <param name="textureFilePath">テクスチャファイルへのパス</param>
         /// <param name="buildMipmaps">MIP マップを設定するかどうかのフラグ</param>
         public Material(string name, Color color, float a, string textureFilePath, bool buildMipmaps)
-            : this(name, color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes, textureFilePath, buildMipmaps)
+            : this(name, color.R / 255.0f, color.G / 255.0f, color.B / 255.0f, a, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess, textureFilePath, buildMipmaps)
         {
         }
 
@@ -444,7 +444,7 @@ namespace GLSharp
         /// <param name="g">emission の color の緑成分を指定します。</param>
         /// <param name="b">emission の color の青成分を指定します。</param>
         /// <param name="a">emission の color の不透明度を指定します。</param>
-        public void SetEmision(float r, float g, float b, float a)
+        public void SetEmission(float r, float g, float b, float a)
         {
             emission[0] = r;
             emission[1] = g;
@@ -610,7 +610,7 @@ namespace GLSharp
         /// </summary>
         public static Material GetWhiteDefaultMaterial()
         {
-            return new Material("Default White", 1, 1, 1, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes);
+            return new Material("Default White", 1, 1, 1, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess);
         }
 
         /// <summary>
@@ -618,7 +618,7 @@ namespace GLSharp
         /// </summary>
         public static Material GetRedDefaultMaterial()
         {
-            return new Material("Default Red", 1, 0, 0, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes);
+            return new Material("Default Red", 1, 0, 0, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess);
         }
 
         /// <summary>
@@ -626,7 +626,7 @@ namespace GLSharp
         /// </summary>
         public static Material GetGreenDefaultMaterial()
         {
-            return new Material("Default Green", 0, 1, 0, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes);
+            return new Material("Default Green", 0, 1, 0, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess);
         }
 
         /// <summary>
@@ -634,7 +634,7 @@ namespace GLSharp
         /// </summary>
         public static Material GetBlueDefaultMaterial()
         {
-            return new Material("Default Blue", 0, 0, 1, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShinnes);
+            return new Material("Default Blue", 0, 0, 1, 1, defaultAmbient, defaultDiffuse, defaultSpecular, defaultEmission, defaultShininess);
         }
     }
 }

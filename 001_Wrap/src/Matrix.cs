@@ -60,7 +60,7 @@ namespace GLSharp
 		}
 		
 		/// <summary>
-		/// Returnss the transform matrix to translate in 3 dimensions.
+		/// Returns the transform matrix to translate in 3 dimensions.
 		/// </summary>
 		/// <returns>Transform matrix.</returns>
 		/// <param name="x">X coordinate.</param>
@@ -75,7 +75,7 @@ namespace GLSharp
 		}
 		
 		/// <summary>
-		/// Returnss the transform matrix to translate in 3 dimensions.
+		/// Returns the transform matrix to translate in 3 dimensions.
 		/// </summary>
 		/// <returns>Transform matrix.</returns>
 		/// <param name="translation">Translation.(float[3])</param>
@@ -132,7 +132,7 @@ namespace GLSharp
 		}
 		
 		/// <summary>
-		/// Returnss the transform matrix to rotate with degree and normalized vector(x y z).
+		/// Returns the transform matrix to rotate with degree and normalized vector(x y z).
 		/// </summary>
 		/// <returns>The rotation matrix.</returns>
 		/// <param name="degree">Degree of rotation.</param>
@@ -408,7 +408,7 @@ namespace GLSharp
 		}
 		
 		/// <summary>
-		/// Returnss the vector transformed by the matrix.
+		/// Returns the vector transformed by the matrix.
 		/// </summary>
 		/// <returns>The transformed vector.</returns>
 		/// <param name="vector">Vector.</param>

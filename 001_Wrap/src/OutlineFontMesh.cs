@@ -89,8 +89,8 @@ namespace GLSharp
 						ctIndex + plysize,
 						ctIndex + plysize + 1,
 					};
-					Primitive private_mesh_Primitives_ctIndex = new Primitive(index, null, mesh.Materials[0]);
-					mesh.AddPrimitive(private_mesh_Primitives_ctIndex);
+					Primitive side = new Primitive(index, null, mesh.Materials[0]);
+					mesh.AddPrimitive(side);
 					ctIndex ++;
 				}
 				// 元値と完結してない最終端と結んでやる
@@ -101,8 +101,8 @@ namespace GLSharp
 					ctIndex - contour[cntIndex].vertices.Count + 1 + plysize,
 					
 				};
-				Primitive private_mesh_Primitives_ctIndex2 = new Primitive(index2, null, mesh.Materials[0]);
-				mesh.AddPrimitive(private_mesh_Primitives_ctIndex2);
+				Primitive closingSide = new Primitive(index2, null, mesh.Materials[0]);
+				mesh.AddPrimitive(closingSide);
 				ctIndex ++;
 			}
 

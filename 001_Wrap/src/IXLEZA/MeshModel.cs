@@ -55,7 +55,7 @@ namespace IXLEZA
                 throw new FileNotFoundException("ファイルが見つかりません。 : " + mqoFilePath, mqoFilePath);
             this.name = name;
             carrier = true;
-            lighiting = true;
+            lighting = true;
             string currentDirectory = Environment.CurrentDirectory;
 
             try
@@ -70,7 +70,7 @@ namespace IXLEZA
                     throw new Exception("This file is not mqo file.");
                 }
                 
-                GLSharp.Material[] matelials = null;
+                GLSharp.Material[] materials = null;
 
                 MeshModel parent = this;
 
@@ -80,23 +80,23 @@ namespace IXLEZA
                     if (line.IndexOf("Material") >= 0)
                     {
                         int num = Convert.ToInt32(line.Split(new Char[] { ' ' })[1]);
-                        matelials = new GLSharp.Material[num + 1];
+                        materials = new GLSharp.Material[num + 1];
                         for (int i = 0; i < num; i++)
                         {
                             line = sr.ReadLine();
-                            matelials[i] = ReadMaterialFromLine(line);
+                            materials[i] = ReadMaterialFromLine(line);
                         }
-                        matelials[num] = GLSharp.Material.GetWhiteDefaultMaterial();
+                        materials[num] = GLSharp.Material.GetWhiteDefaultMaterial();
                         line = sr.ReadLine();
                     }
                     // オブジェクトを識別して取得する
                     else if (line.IndexOf("Object") >= 0)
                     {
-                        if (matelials == null)
-                            matelials = new GLSharp.Material[] { GLSharp.Material.GetWhiteDefaultMaterial() };
+                        if (materials == null)
+                            materials = new GLSharp.Material[] { GLSharp.Material.GetWhiteDefaultMaterial() };
 
                         string objName = line.Trim().Split(new Char[] { '"' })[1];
-                        MeshModel mo = ReadMQObjectFromFile(sr, objName, GL.ShadingModel.SMOOTH, matelials, scale);
+                        MeshModel mo = ReadMQObjectFromFile(sr, objName, GL.ShadingModel.SMOOTH, materials, scale);
 
                         // 新しいオブジェクトがそのまま親子関係を決めます
                         if (mo.depth == -1)
@@ -233,7 +233,7 @@ namespace IXLEZA
             this.name = name;
             this.mesh.shadingModel = shadingModel;
             this.visible = visible;
-            this.lighiting = true;
+            this.lighting = true;
         }
 
         /// <summary>
@@ -248,7 +248,7 @@ namespace IXLEZA
             this.mesh.shadingModel = shadingModel;
             this.visible = visible;
             this.position.positionWorld = position;
-            this.lighiting = true;
+            this.lighting = true;
         }
 
         /// <summary>
@@ -263,7 +263,7 @@ namespace IXLEZA
             this.mesh.shadingModel = shadingModel;
             this.visible = visible;
             this.position = position;
-            this.lighiting = true;
+            this.lighting = true;
         }
 
         /// <summary>
@@ -302,19 +302,19 @@ namespace IXLEZA
         /// </summary>
         /// <param name="showWireFrame">ワイヤーフレーム描画を行うかどうか</param>
         /// <param name="lineWidth">線の太さ</param>
-        /// <param name="useFaseMaterials">ワイヤーフレームのマテリアルに面のマテリアルを使用するかどうか</param>
+        /// <param name="useFaceMaterials">ワイヤーフレームのマテリアルに面のマテリアルを使用するかどうか</param>
         /// <param name="lighting">ワイヤーフレームにライティングを適用するかどうか</param>
         /// <param name="hiddenByFaces">面に隠す場合はtrue / 面に追加して描画する場合にはfalse</param>
         public void SetShowWireFrameWithChildren(bool showWireFrame,
                                                 float lineWidth,
-                                                bool useFaseMaterials,
+                                                bool useFaceMaterials,
                                                 bool lighting,
                                                 bool hiddenByFaces)
         {            
             if (this.mesh != null)
             {
                 this.mesh.showWireFrame = showWireFrame;
-                this.mesh.wireframeUseFaceMaterial = useFaseMaterials;
+                this.mesh.wireframeUseFaceMaterial = useFaceMaterials;
                 this.mesh.wireframeLighting = lighting;                
                 this.mesh.wireframeLineWidth = lineWidth;
                 this.mesh.hiddenByFaces = hiddenByFaces;
@@ -325,7 +325,7 @@ namespace IXLEZA
                 if (model is MeshModel)
                 {
                     MeshModel m = (MeshModel)model;
-                    m.SetShowWireFrameWithChildren(showWireFrame,lineWidth,useFaseMaterials,lighting, hiddenByFaces);
+                    m.SetShowWireFrameWithChildren(showWireFrame,lineWidth,useFaceMaterials,lighting, hiddenByFaces);
                 }
             }
         }
@@ -425,13 +425,13 @@ namespace IXLEZA
         /// </summary>
         /// <param name="showNormals">描画を行うかどうか</param>
         /// <param name="width">線の太さ</param>
-        /// <param name="lenth">ベクトルの長さ</param>
-        public void SetShowVertexNormalsWithChildren(bool showNormals, float width, float lenth)
+        /// <param name="length">ベクトルの長さ</param>
+        public void SetShowVertexNormalsWithChildren(bool showNormals, float width, float length)
         {
             if (this.mesh != null)
             {
                 this.mesh.showVertexNormals = showNormals;
-                this.mesh.vertexNormalLength = lenth;
+                this.mesh.vertexNormalLength = length;
                 this.mesh.vertexNormalWidth = width;
             }
 
@@ -440,7 +440,7 @@ namespace IXLEZA
                 if (model is MeshModel)
                 {
                     MeshModel m = (MeshModel)model;
-                    m.SetShowVertexNormalsWithChildren(showNormals, width, lenth);
+                    m.SetShowVertexNormalsWithChildren(showNormals, width, length);
                 }
             }
         }
@@ -492,13 +492,13 @@ namespace IXLEZA
         /// </summary>
         /// <param name="showNormals">描画を行うかどうか</param>
         /// <param name="width">線の太さ</param>
-        /// <param name="lenth">ベクトルの長さ</param>
-        public void SetShowFaceNormalsWithChildren(bool showNormals, float width, float lenth)
+        /// <param name="length">ベクトルの長さ</param>
+        public void SetShowFaceNormalsWithChildren(bool showNormals, float width, float length)
         {
             if (this.mesh != null)
             {
                 this.mesh.showFaceNormals = showNormals;
-                this.mesh.faceNormalLength = lenth;
+                this.mesh.faceNormalLength = length;
                 this.mesh.faceNormalWidth = width;
             }
 
@@ -507,7 +507,7 @@ namespace IXLEZA
                 if (model is MeshModel)
                 {
                     MeshModel m = (MeshModel)model;
-                    m.SetShowFaceNormalsWithChildren(showNormals, width, lenth);
+                    m.SetShowFaceNormalsWithChildren(showNormals, width, length);
                 }
             }
         }
@@ -517,12 +517,12 @@ namespace IXLEZA
         /// </summary>
         /// <param name="showVertexes">頂点の表示</param>
         /// <param name="pointSize">頂点の大きさ</param>
-        /// <param name="useFaseMaterials">面のマテリアルを使用するかどうか</param>
+        /// <param name="useFaceMaterials">面のマテリアルを使用するかどうか</param>
         /// <param name="lighting">ライティングを適用するかどうか</param>
         /// <param name="hiddenByFaces">面に隠す場合はtrue / 面に追加して描画する場合にはfalse</param>
         public void SetShowVertexPointsWithChildren(bool showVertexes,
                                                 float pointSize,
-                                                bool useFaseMaterials,
+                                                bool useFaceMaterials,
                                                 bool lighting,
                                                 bool hiddenByFaces)
         {
@@ -530,7 +530,7 @@ namespace IXLEZA
             {
                 this.mesh.showVertexPoints = showVertexes;
                 this.mesh.pointSize = pointSize;
-                this.mesh.vertexPointsUseFaceMaterial = useFaseMaterials;
+                this.mesh.vertexPointsUseFaceMaterial = useFaceMaterials;
                 this.mesh.vertexPointsLighting = lighting;
                 this.mesh.hiddenByFaces = hiddenByFaces;
             }
@@ -540,7 +540,7 @@ namespace IXLEZA
                 if (model is MeshModel)
                 {
                     MeshModel m = (MeshModel)model;
-                    m.SetShowVertexPointsWithChildren(showVertexes, pointSize, useFaseMaterials, lighting, hiddenByFaces);
+                    m.SetShowVertexPointsWithChildren(showVertexes, pointSize, useFaceMaterials, lighting, hiddenByFaces);
                 }
             }
         }
@@ -742,7 +742,7 @@ namespace IXLEZA
             MeshModel mo = new MeshModel();
             mo.mesh = new GLSharp.Mesh();
             mo.Name = objName;
-            mo.lighiting = true;
+            mo.lighting = true;
             mo.mesh.shadingModel = shadingModel;
 
             mo.depth = -1;
@@ -1001,14 +1001,14 @@ namespace IXLEZA
                     modelList.AddRange(ml);
                 }
                                 
-                Stack<float[]> matrixStac = new Stack<float[]>();
-                matrixStac.Push(GLSharp.Matrix.IdentityMatrix);
+                Stack<float[]> matrixStack = new Stack<float[]>();
+                matrixStack.Push(GLSharp.Matrix.IdentityMatrix);
                 for (int i = 0; i < modelList.Count; i++)
                 {
                     string objName = modelList[i].Name;
                     string nameLower = objName.ToLower();
                     int depth = modelList[i].GetDepth();
-                    matrixStac.Push((float[])matrixStac.Peek().Clone());
+                    matrixStack.Push((float[])matrixStack.Peek().Clone());
 
                     if (modelList[i] != null && modelList[i] is MeshModel)
                     {
@@ -1020,7 +1020,7 @@ namespace IXLEZA
                         if (duplicatedCount > 0)
                             objName = objName + "_" + (duplicatedCount + 1).ToString();
 
-                        WriteMQObject(sw, modelList[i], scale, materialList, objName, matrixStac.Peek());
+                        WriteMQObject(sw, modelList[i], scale, materialList, objName, matrixStack.Peek());
                     }
 
                     if (i == modelList.Count - 1) break;
@@ -1030,14 +1030,14 @@ namespace IXLEZA
                     {
                         if (nextDepth == depth)
                         {
-                            matrixStac.Pop();
+                            matrixStack.Pop();
                         }
                         else if (nextDepth < depth)
                         {
                             int revertCount = depth - nextDepth + 1;
                             for (int j = 0; j < revertCount; j++)
                             {
-                                matrixStac.Pop();
+                                matrixStack.Pop();
                             }
                         }
                     }
@@ -1054,9 +1054,9 @@ namespace IXLEZA
         /// <param name="genTextureImages">各面に張られたテクスチャを画像ファイルに出力する場合はtrue。</param>
         public static void SaveAsMQOFile(System.Collections.Generic.ICollection<Model> models, string fileName, float scale, bool genTextureImages)
         {
-            Model[] arry = new Model[models.Count];
-            models.CopyTo(arry, 0);
-            SaveAsMQOFile(arry, fileName, scale, genTextureImages);
+            Model[] array = new Model[models.Count];
+            models.CopyTo(array, 0);
+            SaveAsMQOFile(array, fileName, scale, genTextureImages);
         }
 
         /// <summary>
@@ -1092,14 +1092,14 @@ namespace IXLEZA
                 // モデルヒエラルキーを取得
                 Model[] models = ToModelArray();
 
-                Stack<float[]> matrixStac = new Stack<float[]>();
-                matrixStac.Push(GLSharp.Matrix.IdentityMatrix);
+                Stack<float[]> matrixStack = new Stack<float[]>();
+                matrixStack.Push(GLSharp.Matrix.IdentityMatrix);
                 for (int i = 0; i < models.Length; i++)
                 {
                     string objName = models[i].Name;
                     string nameLower = objName.ToLower();
                     int depth = models[i].GetDepth();
-                    matrixStac.Push((float[])matrixStac.Peek().Clone());
+                    matrixStack.Push((float[])matrixStack.Peek().Clone());
 
                     if (models[i] is MeshModel)
                     {
@@ -1111,7 +1111,7 @@ namespace IXLEZA
                         if (duplicatedCount > 0)
                             objName = objName + "_" + (duplicatedCount + 1).ToString();
 
-                        WriteMQObject(sw, models[i], scale, materialList, objName, matrixStac.Peek());
+                        WriteMQObject(sw, models[i], scale, materialList, objName, matrixStack.Peek());
                     }
 
                     if (i == models.Length - 1) break;
@@ -1121,14 +1121,14 @@ namespace IXLEZA
                     {
                         if (nextDepth == depth)
                         {
-                            matrixStac.Pop();
+                            matrixStack.Pop();
                         }
                         else if (nextDepth < depth)
                         {
                             int revertCount = depth - nextDepth + 1;
                             for (int j = 0; j < revertCount; j++)
                             {
-                                matrixStac.Pop();
+                                matrixStack.Pop();
                             }
                         }
                     }
@@ -1221,7 +1221,7 @@ namespace IXLEZA
             sw.WriteLine("}");
         }
 
-        private static void WriteVertexes(StreamWriter sw, GLSharp.Mesh mesh, float[] matrixStac, float scale)
+        private static void WriteVertexes(StreamWriter sw, GLSharp.Mesh mesh, float[] matrixStack, float scale)
         {
             if (mesh == null || mesh.Vertexes.Count == 0)
             {
@@ -1232,7 +1232,7 @@ namespace IXLEZA
             sw.WriteLine("\tvertex " + mesh.Vertexes.Count.ToString() + " {");
             for (int i = 0; i < mesh.Vertexes.Count; i++)
             {
-                float[] vertex = GLSharp.Matrix.GetTransformedVector(mesh.Vertexes[i], matrixStac);
+                float[] vertex = GLSharp.Matrix.GetTransformedVector(mesh.Vertexes[i], matrixStack);
 
                 sw.WriteLine("\t\t {0} {1} {2}", vertex[0] * scale, vertex[1] * scale, vertex[2] * scale);
             }
@@ -1362,7 +1362,7 @@ namespace IXLEZA
             return Clone();
         }
 
-        public object Clone(bool mesh, bool childrenCollection, bool chilrenClone)
+        public object Clone(bool mesh, bool childrenCollection, bool childrenClone)
         {
             MeshModel cloned = (MeshModel)base.Clone();
             if (mesh && this.mesh != null)
@@ -1372,17 +1372,17 @@ namespace IXLEZA
                 cloned.children = (ModelCollection)this.children.Clone(cloned);
                 
                 // 子要素のディープクローン
-                if (chilrenClone)
+                if (childrenClone)
                 {
                     for (int i = 0; i < this.children.Count; i++)
                     {
                         if (this.children[i] is MeshModel)
                         {
-                            cloned.children[i] = (MeshModel)((MeshModel)this.children[i]).Clone(mesh, childrenCollection, chilrenClone);
+                            cloned.children[i] = (MeshModel)((MeshModel)this.children[i]).Clone(mesh, childrenCollection, childrenClone);
                         }
                         else
                         {
-                            cloned.children[i] = (Model)this.children[i].Clone(mesh, childrenCollection, chilrenClone);
+                            cloned.children[i] = (Model)this.children[i].Clone(mesh, childrenCollection, childrenClone);
                         }
                     }
                 }

@@ -25,7 +25,7 @@ namespace IXLEZA
 		/// </summary>
 		protected bool displayListEnabled = true;
 
-		public bool lighiting=false;
+		public bool lighting=false;
 		
 		/// <summary>
 		///	子モデルを格納するコレクション
@@ -243,7 +243,7 @@ namespace IXLEZA
 		}
 
 		/// <summary>
-		///ApllyPistionメソッドの実行後に発生します。
+		///ApplyPositionメソッドの実行後に発生します。
 		/// </summary>
 		public event ModelEventHandler PositionApplied;
 		/// <summary>
@@ -360,7 +360,7 @@ namespace IXLEZA
 		/// </summary>
 		public event ModelEventHandler SceneDrawn;
 		/// <summary>
-		/// SceneDarawnイベントを発生させます。
+		/// SceneDrawnイベントを発生させます。
 		/// </summary>
 		public virtual void OnSceneDrawn()
 		{
@@ -379,7 +379,7 @@ namespace IXLEZA
 			{
 				GenList();
 			}
-			GL.gl.LightingEnabled = this.lighiting;
+			GL.gl.LightingEnabled = this.lighting;
 			GL.gl.PushMatrix();
 				ApplyPosition();
 				OnPreDrawModel();
@@ -466,23 +466,23 @@ namespace IXLEZA
 			return name;
 		}
 
-		public delegate void ApplyToChild<ArgumentType>(Model child, ArgumentType argment);
+		public delegate void ApplyToChild<ArgumentType>(Model child, ArgumentType argument);
 		/// <summary>
 		/// 保持しているすべての子オブジェクトに処理を適用する
 		/// </summary>
-		public virtual void ForEachOfChildren< ArgmentType>(ApplyToChild< ArgmentType> method, ArgmentType argument)
+		public virtual void ForEachOfChildren< ArgumentType>(ApplyToChild< ArgumentType> method, ArgumentType argument)
 		{
 			method(this, argument);
 			for(int i=0; i<children.Count; i++)
 			{
-				children[i].ForEachOfChildren<ArgmentType>(method, argument);
+				children[i].ForEachOfChildren<ArgumentType>(method, argument);
 			}
 		}
 
 		/// <summary>
 		/// 保持しているすべての子オブジェクトの中から、指定された名前のオブジェクトを検索します。
 		/// </summary>
-		/// <param name="name">子オブジェクトの名前。"ParetnName.ChildName.TargetName"のように指定します。子オブジェクトが単体の場合"InstanceName"のように指定します。</param>
+		/// <param name="name">子オブジェクトの名前。"ParentName.ChildName.TargetName"のように指定します。子オブジェクトが単体の場合"InstanceName"のように指定します。</param>
 		/// <returns>検索の結果見つかったオブジェクトを返します｡</returns>
 		public virtual Model FindChild(string name)
 		{
@@ -613,17 +613,17 @@ namespace IXLEZA
 		/// <summary>
 		/// 子オブジェクトを移動します。
 		/// </summary>
-		/// <param name="targetNmae">移動する子オブジェクトの名前。</param>
+		/// <param name="targetName">移動する子オブジェクトの名前。</param>
 		/// <param name="destination">移動先の親オブジェクトのモデル。</param>
-		public void MoveChild(string targetNmae, Model destination)
+		public void MoveChild(string targetName, Model destination)
 		{
-			Model tmp = FindParent(targetNmae);
-			Model target = tmp != null ? tmp.FindChild(targetNmae) : null;
+			Model tmp = FindParent(targetName);
+			Model target = tmp != null ? tmp.FindChild(targetName) : null;
 			if(destination == null)
 				throw new System.ArgumentNullException("destination", "移動先のモデルがnullです。");
 			if(tmp == null)
 				throw new System.ArgumentException(
-					"このモデルの子モデルではありません。", "targetNmae");
+					"このモデルの子モデルではありません。", "targetName");
 			if((object)target == (object)destination)
 				throw new System.ArgumentException(" 引数 \"targetName\" と \"destination\" で指定されたオブジェクトが同一です。");
 			target.Parent.children.Remove(target);
@@ -652,13 +652,13 @@ namespace IXLEZA
 		/// <summary>
 		/// 子オブジェクトをコレクション内から削除します。
 		/// </summary>
-		/// <param name="targetNmae">削除する子オブジェクトの名前。</param>
-		public void RemoveChild(string targetNmae)
+		/// <param name="targetName">削除する子オブジェクトの名前。</param>
+		public void RemoveChild(string targetName)
 		{
-			Model target = FindChild(targetNmae);
+			Model target = FindChild(targetName);
 			if(target == null)
 				throw new System.ArgumentException(
-					"このモデルの子モデルではありません。", "targetNmae");
+					"このモデルの子モデルではありません。", "targetName");
 			target.parent.children.Remove(target);
 		}
 
@@ -739,8 +739,8 @@ namespace IXLEZA
 				return Matrix.IdentityMatrix;
 
 			float[] parentMatrix = parent.GetTransformMatrix();
-			float[] parenstMyMatrix = parent.position.GetTransformMatrix();
-			return GLSharp.Matrix.GetMultiplied(parentMatrix, parenstMyMatrix);
+			float[] parentPositionMatrix = parent.position.GetTransformMatrix();
+			return GLSharp.Matrix.GetMultiplied(parentMatrix, parentPositionMatrix);
 		}
 
 		
@@ -767,9 +767,9 @@ namespace IXLEZA
 
 		/// <summary>
 		/// 選択 : meshはMeshModelの場合にボーン情報を複製するかどうかを表します。 childrenCollectionは子モデルのコレクションを複製するかどうかを、
-		/// childrenClineは子モデルの複製を複製するかどうかを表します。
+		/// childrenCloneは子モデルの複製を複製するかどうかを表します。
 		/// </summary>
-		internal virtual Object Clone(bool mesh, bool childrenCollection, bool chilrenClone)
+		internal virtual Object Clone(bool mesh, bool childrenCollection, bool childrenClone)
 		{
 			Model clone = (Model)this.MemberwiseClone();
 			clone.name = name + "_Clone";
@@ -778,19 +778,19 @@ namespace IXLEZA
 			if(childrenCollection)
 			{
 				clone.children = (ModelCollection)children.Clone(clone);
-				if(chilrenClone)
+				if(childrenClone)
 				{
 					for(int i=0; i<children.Count; i++)
 					{
 						if(children[i] is MeshModel)
 						{
 							clone.children[i] =
-								(Model)((MeshModel)children[i]).Clone(mesh, childrenCollection, chilrenClone);
+								(Model)((MeshModel)children[i]).Clone(mesh, childrenCollection, childrenClone);
 						}
 						else
 						{
 							clone.children[i] = (Model)children[i].Clone(
-								mesh, childrenCollection, chilrenClone);
+								mesh, childrenCollection, childrenClone);
 						}					
 					}
 				}

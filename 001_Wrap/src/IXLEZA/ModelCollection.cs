@@ -76,7 +76,7 @@ namespace IXLEZA
 
 		private Model parent;
 		/// <summary>
-		/// このコレクションへ新しく追加されるMode、もしくはまだ含まれていないModelすべてに対しこのプロパティで設定したModelを
+		/// このコレクションへ新しく追加されるModel、もしくはまだ含まれていないModelすべてに対しこのプロパティで設定したModelを
 		/// Model.Parentによって親と認識させます。自己参照をする子オブジェクトが発生する可能性があるので、子オブジェクトでnullを指定するのは避けてください。
 		/// </summary>
 		public Model Parent
@@ -324,11 +324,11 @@ namespace IXLEZA
 		/// 配列内またはその一部の要素を、各要素を比較するコンパレータを使用して並べ替えます。
 		/// </summary>
 		/// <param name="index">並べ替える範囲の始点のインデックス。</param>
-		/// <param name="lenth">並べ替える範囲に含める要素の数。</param>
+		/// <param name="length">並べ替える範囲に含める要素の数。</param>
 		/// <param name="comparer">各要素を比較するときに使用するコンパレータ。または、各要素の標準コンパレータを使用する場合は null。</param>
-		public void Sort(int index, int lenth, System.Collections.Generic.Comparer<Model> comparer)
+		public void Sort(int index, int length, System.Collections.Generic.Comparer<Model> comparer)
 		{
-			System.Array.Sort(models, index, lenth, comparer);
+			System.Array.Sort(models, index, length, comparer);
 		}
 
 		/// <summary>
@@ -565,7 +565,7 @@ namespace IXLEZA
 		#region IList メンバ
 
 		/// <summary>
-		/// Addが呼び出されたあと、追加されたmolde要素のインデックスを取得します。
+		/// Addが呼び出されたあと、追加されたModel要素のインデックスを取得します。
 		/// </summary>
 		/// <param name="value">追加する要素</param>
 		/// <returns>追加した要素のインデックス</returns>

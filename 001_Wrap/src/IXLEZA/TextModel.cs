@@ -343,7 +343,7 @@ namespace IXLEZA
 			originalMetrics.originX /= size;
 			originalMetrics.originY /= size;
 			originalMetrics.originZ = 0f;
-			lighiting = true;
+			lighting = true;
 			this.size = size;
 			this.cellHeight = size;
 			this.fontInfo = new OutlineFontInfo(font);
@@ -375,7 +375,7 @@ namespace IXLEZA
 			this.name = name;
 
 			//サイズ1の計量情報を作る
-			lighiting = true;
+			lighting = true;
 			float[] bb = mesh.GetBoundingBox();
 			originalMetrics = new Metrics();
 			originalMetrics.blackBoxX = bb[0] - bb[1];
@@ -421,7 +421,7 @@ namespace IXLEZA
 			this.name = name;
 			this.position = position;
 
-			lighiting = true;
+			lighting = true;
 			this.originalMetrics = originalMetrics;
 			this.size = size;
 			this.cellHeight = cellHeight;
@@ -1034,7 +1034,7 @@ namespace IXLEZA
 							break;
 						case TextLayout.Center:
 							#region センター
-							Metrics tmpLineMetrics3 = lineMetrics[0];//cellXを使う
+							Metrics centerLineMetrics = lineMetrics[0];//cellXを使う
 							int tmpI3 = 0;
 							minOriginX = Single.MaxValue;
 							maxOriginX = Single.MaxValue;
@@ -1071,7 +1071,7 @@ namespace IXLEZA
 										}
 									}
 									tmpI3++;
-									Metrics lineMetrics_tmpI = lineMetrics[tmpI3];
+									centerLineMetrics = lineMetrics[tmpI3];
 									minOriginX = Single.MaxValue;
 									isFirstModelInLine = true;
 								}
@@ -1767,7 +1767,7 @@ namespace IXLEZA
 							break;
 						case TextLayout.Center:
 							#region センター
-							Metrics tmpLineMetrics3 = lineMetrics[0];//cellXを使う
+							Metrics centerLineMetrics = lineMetrics[0];//cellXを使う
 							int tmpI3 = 0;
 							minOriginX = Single.MaxValue;
 							maxOriginX = Single.MaxValue;
@@ -1804,7 +1804,7 @@ namespace IXLEZA
 										}
 									}
 									tmpI3++;
-									Metrics lineMetrics_tmpI = lineMetrics[tmpI3];
+									centerLineMetrics = lineMetrics[tmpI3];
 									minOriginX = Single.MaxValue;
 									isFirstModelInLine = true;
 								}

@@ -39,7 +39,7 @@ namespace GL
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glArrayElement")]
-		public static extern void glArrayElement(int i);
+		public static extern void ArrayElement(int i);
 
 		[SuppressUnmanagedCodeSecurity]
 		[DllImport(GL_DLL, EntryPoint="glBegin")]

@@ -4,7 +4,7 @@ using System;
 namespace GLU
 {
     [Flags]
-    public enum Stringname : int
+    public enum StringName : int
     {
         VERSION = 100800,
         EXTENSIONS = 100801,

@@ -45,9 +45,9 @@ namespace GLU
 
 		[DllImport(GLU_DLL, EntryPoint = "gluGetString")]
 		[SuppressUnmanagedCodeSecurity]
-		private static extern IntPtr gluGetString(Stringname name);
+		private static extern IntPtr gluGetString(StringName name);
 
-		public static string GetString(Stringname name) { return Marshal.PtrToStringAnsi(gluGetString(name)); }
+		public static string GetString(StringName name) { return Marshal.PtrToStringAnsi(gluGetString(name)); }
 
 		#endregion
 		#region Transformations
