@@ -305,14 +305,9 @@ namespace GLSharp
 			for (int i = 0; i < width * height; i++)
 			{
 				int j = i * 4;
-				byte tempB, blue, red;
-				blue = imageByteArray[j];
-				red = imageByteArray[j + 2];
-				tempB = red;
-				red = blue;
-				blue = tempB;
-				imageByteArray[j] = blue;
-				imageByteArray[j + 2] = red;
+				byte blue = imageByteArray[j];
+				imageByteArray[j] = imageByteArray[j + 2];
+				imageByteArray[j + 2] = blue;
 			}
 			return imageByteArray;
 		}
@@ -338,18 +333,14 @@ namespace GLSharp
 
             // Bitmapに変換する
             // データにはBGRでデータが入っている
-            byte tempB, blue, red;
+            byte blue;
             if (format == TexPixelFormat.RGBA)
             {
                 for (int i = 0; i < imageByteArray.Length; i += 4)
                 {
-                   blue = imageByteArray[i];
-                    red = imageByteArray[i + 2];
-                    tempB = red;
-                    red = blue;
-                    blue = tempB;
-                    imageByteArray[i] = blue;
-                    imageByteArray[i + 2] = red;
+                    blue = imageByteArray[i];
+                    imageByteArray[i] = imageByteArray[i + 2];
+                    imageByteArray[i + 2] = blue;
                 }
             }
             else if (format == TexPixelFormat.RGB)
@@ -357,12 +348,8 @@ namespace GLSharp
                 for (int i = 0; i < imageByteArray.Length; i += 3)
                 {
                     blue = imageByteArray[i];
-                    red = imageByteArray[i + 2];
-                    tempB = red;
-                    red = blue;
-                    blue = tempB;
-                    imageByteArray[i] = blue;
-                    imageByteArray[i + 2] = red;
+                    imageByteArray[i] = imageByteArray[i + 2];
+                    imageByteArray[i + 2] = blue;
                 }
             }
 
@@ -456,9 +443,6 @@ namespace GLSharp
 
         public DisplayList(uint displayListNumber, string name)
         {
-            this.name = "no name";
-            hRC = new IntPtr();
-            hDC = new IntPtr();
             hDC = wgl.GetCurrentDC();
             hRC = wgl.GetCurrentContext();
             if (hRC == IntPtr.Zero)
@@ -470,9 +454,6 @@ namespace GLSharp
 
         public DisplayList(IXLEZA.Model model)
         {
-            this.name = "no name";
-            hRC = new IntPtr();
-            hDC = new IntPtr();
             hDC = wgl.GetCurrentDC();
             hRC = wgl.GetCurrentContext();
             if (hRC == IntPtr.Zero)
@@ -484,9 +465,6 @@ namespace GLSharp
 
         public DisplayList(string name)
         {
-            this.name = "no name";
-            hRC = new IntPtr();
-            hDC = new IntPtr();
             hDC = wgl.GetCurrentDC();
             hRC = wgl.GetCurrentContext();
             if (hRC == IntPtr.Zero)

@@ -135,9 +135,9 @@ namespace GLSharp
             set
             {
                 emissionRate = value;
-                emission[0] = color[0] * (float)value;
-                emission[1] = color[1] * (float)value;
-                emission[2] = color[2] * (float)value;
+                emission[0] = color[0] * value;
+                emission[1] = color[1] * value;
+                emission[2] = color[2] * value;
             }
         }
         /// <summary>
@@ -152,7 +152,7 @@ namespace GLSharp
         public float Alpha
         {
             get { return color[3]; }
-            set { color[3] = (float)value; ambient[3] = (float)value; diffuse[3] = (float)value; specular[3] = (float)value; emission[3] = (float)value; }
+            set { color[3] = value; ambient[3] = value; diffuse[3] = value; specular[3] = value; emission[3] = value; }
         }
         #endregion
         /// <summary>

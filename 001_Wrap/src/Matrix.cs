@@ -266,7 +266,7 @@ namespace GLSharp
 		/// </summary>
 		/// <returns>HPB angle.</returns>
 		/// <param name="rotation">Rotation matrix.</param>
-		public static float[] GetHPBAngleFromRotationMatrix([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst=16)] float[] rotation) {
+		public static float[] GetHPBAngleFromRotationMatrix(float[] rotation) {
 			float[] angle = new float[3];
 			
 			angle[1] = -(float)System.Math.Asin(rotation[9]);
@@ -295,7 +295,7 @@ namespace GLSharp
 		/// </summary>
 		/// <returns>RPY angle.</returns>
 		/// <param name="rotation">Rotation matrix.</param>
-		public static float[] GetRPYAngleFromRotationMatrix([System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst=16)] float[] rotation) {
+		public static float[] GetRPYAngleFromRotationMatrix(float[] rotation) {
 			float[] angle = new float[3];
 			
 			angle[1] = -(float)System.Math.Asin(rotation[2]);
@@ -398,9 +398,7 @@ namespace GLSharp
         /// </summary>
         /// <param name="vector"></param>
         /// <param name="matrix"></param>
-		public static void TransformVector(
-		[System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst = 3)] float[] vector,
-		[System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst = 16)] float[] matrix) {
+		public static void TransformVector(float[] vector, float[] matrix) {
 			float[] nv = new float[]{vector[0], vector[1],vector[2]};
 			vector[0] = nv[0] * matrix[0] + nv[1] * matrix[4] + nv[2] * matrix[8] + matrix[12];
 			vector[1] = nv[0] * matrix[1] + nv[1] * matrix[5] + nv[2] * matrix[9] + matrix[13];
@@ -413,9 +411,7 @@ namespace GLSharp
 		/// <returns>The transformed vector.</returns>
 		/// <param name="vector">Vector.</param>
 		/// <param name="matrix">Matrix.</param>
-		public static float[] GetTransformedVector(
-		[System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst = 3)] float[] vector,
-		[System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst = 16)] float[] matrix) {
+		public static float[] GetTransformedVector(float[] vector, float[] matrix) {
 			float[] v = new float[]{vector[0], vector[1],vector[2]};
 			v[0] = vector[0] * matrix[0] + vector[1] * matrix[4] + vector[2] * matrix[8] + matrix[12];
 			v[1] = vector[0] * matrix[1] + vector[1] * matrix[5] + vector[2] * matrix[9] + matrix[13];
@@ -428,8 +424,7 @@ namespace GLSharp
         /// </summary>
         /// <param name="matrix"></param>
         /// <returns></returns>
-        public static double[] ToDouble(
-		[System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst=16)] float[] matrix) {
+        public static double[] ToDouble(float[] matrix) {
 			double[] ret = new double[16];
 			for(int i = 0; i < matrix.Length; i++) {
 				ret[i] = matrix[i];
@@ -442,8 +437,7 @@ namespace GLSharp
         /// </summary>
         /// <param name="matrix"></param>
         /// <returns></returns>
-		public static float[] ToFloat(
-		[System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.LPArray, SizeConst=16)] double[] matrix) {
+		public static float[] ToFloat(double[] matrix) {
 			float[] ret = new float[16];
 			for(int i = 0; i < matrix.Length; i++) {
 				ret[i] = (float)matrix[i];

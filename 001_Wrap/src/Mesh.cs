@@ -200,12 +200,12 @@ namespace GLSharp {
 
 			Primitive prim1, prim2;
 			float distance;
-			int iPrim2;
+			int iPrim1, iPrim2;
 			
 			for (int i = 0; i < vertexFaceRefTable.Length; i++) {
 				for (int j = 0; j < vertexFaceRefTable[i].Length - 1; j++) {
-					vertex = vertexFaceRefTable[i][j];
-					prim1 = primitives[vertex];
+					iPrim1 = vertexFaceRefTable[i][j];
+					prim1 = primitives[iPrim1];
 					
 					for (int k = j + 1; k < vertexFaceRefTable[i].Length; k++) {
 						iPrim2 = vertexFaceRefTable[i][k];

@@ -59,9 +59,9 @@ namespace GLSharp
 				Primitive pm = (Primitive)mesh.Primitives[pmIndex].Clone();
 				int which;
 				which = pm.vertexIndex[0];
-				pm.vertexIndex[0] = pm.vertexIndex[0 + 2] + plysize;
-				pm.vertexIndex[0 + 1] += plysize;
-				pm.vertexIndex[0 + 2] = which + plysize;
+				pm.vertexIndex[0] = pm.vertexIndex[2] + plysize;
+				pm.vertexIndex[1] += plysize;
+				pm.vertexIndex[2] = which + plysize;
 				
 				// ポリゴンフェイスの法線ベクトルを逆向きにする
 				Vector.Multiply(pm.faceNormal, -1);
@@ -69,8 +69,8 @@ namespace GLSharp
 				// 頂点ベクトルの法線のベクトルを逆向きにする
 				float[] t;
 				t = pm.vertexNormal[0];
-				pm.vertexNormal[0] = pm.vertexNormal[0 + 2];
-				pm.vertexNormal[0 + 2] = t;
+				pm.vertexNormal[0] = pm.vertexNormal[2];
+				pm.vertexNormal[2] = t;
 				Vector.Multiply(pm.vertexNormal[0], -1);
 				Vector.Multiply(pm.vertexNormal[1], -1);
 				Vector.Multiply(pm.vertexNormal[2], -1);
@@ -122,7 +122,7 @@ namespace GLSharp
 			} else {
 				scale = new float[]{1f / size, 1f / size, 1f / size};
 			}
-			float[] translate = new float[]{(float)-bbox[1], (float)-bbox[3]};
+			float[] translate = new float[]{-bbox[1], -bbox[3]};
 			
 			// プリミティブのインデックスループ
 			if(verticalFont) {
@@ -246,7 +246,7 @@ namespace GLSharp
 								double[][] d = BSpline2D(lastPoint, pts, curveSplitNum);
 								lastPoint = pts[pts.Length - 1];
 								d[0][2] = 0;
-								for(int ptsIndex = 01; ptsIndex < d.Length; ptsIndex ++) {
+								for(int ptsIndex = 1; ptsIndex < d.Length; ptsIndex ++) {
                                     d[ptsIndex][2] = 0;
                                     ring.AddVertex(d[ptsIndex]);
 								}

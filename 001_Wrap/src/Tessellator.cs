@@ -19,7 +19,7 @@ namespace GLSharp
 
         private Mesh mesh;
 
-        private nint tessObj = IntPtr.Zero;
+        private IntPtr tessObj = IntPtr.Zero;
 
         private float[] tessFaceFrontDirection = new float[] { 0, 0, 1 };
 
@@ -54,13 +54,13 @@ namespace GLSharp
 
         public delegate void TessCallbackCombine(
                 [MarshalAs( UnmanagedType.LPArray, SizeConst = 3 )] double[] coords,
-                [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] nint[] data,
+                [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] IntPtr[] data,
                 [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] float[] weight,
-                ref nint dataOut );
+                ref IntPtr dataOut );
 
         public delegate void TessCallbackError( int err );
 
-        public delegate void TessCallBackVertex( nint data );
+        public delegate void TessCallBackVertex( IntPtr data );
 
         #endregion Delegates
 
@@ -94,7 +94,7 @@ namespace GLSharp
         }
 
 
-        public nint TessObject
+        public IntPtr TessObject
         {
             get { return tessObj; }
         }
@@ -118,7 +118,7 @@ namespace GLSharp
 
                 Vector.Normalize(value);
 
-                GLU.glu.TessNormal(tessObj, (double)value[0], (double)value[1], (double)value[2]);
+                GLU.glu.TessNormal(tessObj, value[0], value[1], value[2]);
             }
         }
 
@@ -365,7 +365,7 @@ namespace GLSharp
             }
         }
 
-        void VertexMesh( nint data )
+        void VertexMesh( IntPtr data )
         {
             int index = (int)GCHandle.FromIntPtr( data ).Target;
 
@@ -444,9 +444,9 @@ namespace GLSharp
         }
 
         void CombineMesh( [MarshalAs( UnmanagedType.LPArray, SizeConst = 3 )] double[] coords,
-                            [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] nint[] data,
+                            [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] IntPtr[] data,
                             [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] float[] weight,
-                            ref nint dataOut )
+                            ref IntPtr dataOut )
         {
             // set the vertex coord
             mesh.Vertexes.Add( new float[] { ( float )coords[0], ( float )coords[1], ( float )coords[2] } );
@@ -484,7 +484,7 @@ namespace GLSharp
         /// ie. GL.gl.Vertex3( (float[])data[i] );
         /// </summary>
         /// <param name="data"></param>
-        public void VertexGLDraw( nint data )
+        public void VertexGLDraw( IntPtr data )
         {
             var item = (double[])GCHandle.FromIntPtr( data ).Target;
             GL.gl.Vertex3( item );
@@ -502,9 +502,9 @@ namespace GLSharp
         /// <param name="dataOut"></param>
         private void CombineGLDraw( 
             [MarshalAs( UnmanagedType.LPArray, SizeConst = 3 )] double[] coords,
-            [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] nint[] data,
+            [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] IntPtr[] data,
             [MarshalAs( UnmanagedType.LPArray, SizeConst = 4 )] float[] weight,
-            ref nint dataOut )
+            ref IntPtr dataOut )
         {
             // Custom code driving the vertex generation here, 
             // otherwise just the same code as import Tessellate

@@ -698,7 +698,7 @@ namespace IXLEZA
                 try
                 {
                     if (!File.Exists(texFileName))
-                        throw new FileNotFoundException("テクスチャファイルが見つかりません。", texFileName); ;
+                        throw new FileNotFoundException("テクスチャファイルが見つかりません。", texFileName);
 
                     string ext = Path.GetExtension(texFileName).ToLower().Replace(".", null);
 
@@ -930,10 +930,10 @@ namespace IXLEZA
                     {
                         primitive.vertexColor[k] = new float[4];
                         uint col = uint.Parse(posArray[i + n]);
-                        primitive.vertexColor[k][0] =(float)( (uint)(col & (uint)0x000000FF)) / 255;
-                        primitive.vertexColor[k][1] = (float)((uint)(col & (uint)0x0000FF00) >> 8) / 255;                                               
-                        primitive.vertexColor[k][2] = (float)((uint)(col & (uint)0x00FF0000) >> 16) / 255;
-                        primitive.vertexColor[k][3] = (float)((uint)(col & (uint)0xFF000000) >> 24) / 255;
+                        primitive.vertexColor[k][0] = (float)(col & 0x000000FF) / 255;
+                        primitive.vertexColor[k][1] = (float)((col & 0x0000FF00) >> 8) / 255;                                               
+                        primitive.vertexColor[k][2] = (float)((col & 0x00FF0000) >> 16) / 255;
+                        primitive.vertexColor[k][3] = (float)((col & 0xFF000000) >> 24) / 255;
                         k++;
                     }
                     i += (numPrimitive - 1);

@@ -195,7 +195,7 @@ namespace IXLEZA
 		{
 			if(parent != null)
 			{
-				if((object)parent == (object)sender)
+				if(parent == sender)
 				{
 					throw new System.Exception("モデルの階層構造がループしています。 : "+ sender.ToString());
 				}
@@ -211,7 +211,7 @@ namespace IXLEZA
 		{
 			foreach(Model m in children)
 			{
-				if((object)m == (object)sender)
+				if(m == sender)
 				{
 					throw new System.Exception("モデルの階層構造がループしています。 : " + sender.ToString());
 				}
@@ -624,7 +624,7 @@ namespace IXLEZA
 			if(tmp == null)
 				throw new System.ArgumentException(
 					"このモデルの子モデルではありません。", "targetName");
-			if((object)target == (object)destination)
+			if(target == destination)
 				throw new System.ArgumentException(" 引数 \"targetName\" と \"destination\" で指定されたオブジェクトが同一です。");
 			target.Parent.children.Remove(target);
 			destination.children.Add(target);
@@ -643,7 +643,7 @@ namespace IXLEZA
 			if(tmp == null)
 				throw new System.ArgumentException(
 					"このモデルの子モデルではありません。", "target");
-			if((object)target == (object)destination)
+			if(target == destination)
 				throw new System.ArgumentException(" 引数 \"targetName\" と \"destination\" で指定されたオブジェクトが同一です。");
 			target.Parent.children.Remove(target);
 			destination.children.Add(target);

@@ -150,7 +150,7 @@ namespace IXLEZA
 		{
 			for(int i=0; i < models.Length; i++)
 			{
-				if((object)models[i] == (object)model)
+				if(models[i] == model)
 				{	
 					return i;
 				}
@@ -472,7 +472,7 @@ namespace IXLEZA
 		{
 			for(int i=0; i<models.Length; i++)
 			{
-				if((object)models[i] == (object)item)
+				if(models[i] == item)
 				{
 					return true;
 				}

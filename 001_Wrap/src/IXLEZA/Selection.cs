@@ -69,7 +69,7 @@ namespace IXLEZA
                     // 注：ヒットObjの特定の名前をディフォルトカメラで表示されているオブジェクト全体で一意の連続した整数として表現
                     models[i].DrawSceneForSelectionMode(ref multiPickModelCounter);
                     // これまでオブジェクトに割り当てた一意の連続した整数を配列に保存していくコード。
-                    pickIndexStack[i] = (uint)multiPickModelCounter - 1;
+                    pickIndexStack[i] = multiPickModelCounter - 1;
                 }
             }
             else
@@ -184,7 +184,7 @@ namespace IXLEZA
                     // 注：ヒットObjの特定の名前をディフォルトカメラで表示されているオブジェクト全体で一意の連続した整数として表現
                     models[i].DrawSceneForSelectionMode(ref multiPickModelCounter);
                     // これまでオブジェクトに割り当てた一意の連続した整数を配列に保存していくコード。
-                    pickIndexStack[i] = (uint)multiPickModelCounter - 1;
+                    pickIndexStack[i] = multiPickModelCounter - 1;
                 }
             }
             else
@@ -255,7 +255,7 @@ namespace IXLEZA
             gl.PixelStore(PixelStoreType.UNPACK_ALIGNMENT, 1);
             gl.ReadPixels(x, y, 1, 1, PixelFormat.DEPTH_COMPONENT, PixelType.FLOAT, z);
             depth = z[0];
-            return glu.UnProject((float)x, (float)y, z[0]);
+            return glu.UnProject(x, y, z[0]);
         }
     }
 }
