@@ -59,7 +59,7 @@ namespace GLSharp
 			IntPtr hFont = font.ToHfont();
 			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
 
-			bool b = WGL.wgl.UseFontOutlines(hDC, (int)this.character, 1, displayList.DisplayListNumber, deviation, extrusion, format, ref originalGmf);
+			bool b = WGL.wgl.UseFontOutlines(hDC, this.character, 1, displayList.DisplayListNumber, deviation, extrusion, format, ref originalGmf);
 			WGL.wgl.SelectObject(hDC, oldFont);
 			WGL.wgl.DeleteObject(hFont);
 			if (!b)
