@@ -332,7 +332,7 @@ public class ProgramTests
 			Assert.True(after[0] > after[2]);
 
 			mtb.Close();
-			Assert.False(form.MenuMaterialCheched);
+			Assert.False(form.MenuMaterialChecked);
 			Get<ToolStripMenuItem>(form, "menuItem_Material").PerformClick();
 			Assert.True(Get<MaterialToolBox>(form, "mtb").Visible);
 		}

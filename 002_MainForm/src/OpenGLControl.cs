@@ -86,9 +86,9 @@ namespace MQOString
 			InitializeComponent();
 			
 			this.MouseDown += new MouseEventHandler(this.OpenGLControl_MouseDown);
-			this.MouseMove += new MouseEventHandler(this.Control_MouseMove);
+			this.MouseMove += new MouseEventHandler(this.OpenGLControl_MouseMove);
 			this.MouseUp += new MouseEventHandler(this.OpenGLControl_MouseUp);
-			this.MouseWheel += new MouseEventHandler(this.Control_MouseWheel);
+			this.MouseWheel += new MouseEventHandler(this.OpenGLControl_MouseWheel);
 			context=new GLSharp.RenderingContext(this);
 			context.MakeCurrent();
 			cam = new GLSharp.Camera(new float[]{-50f, 50f, 300f}, this.camDefaultCenter, this.camDefaultUp);
@@ -184,7 +184,7 @@ namespace MQOString
 			Draw();
 		}
 
-		private void Control_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void OpenGLControl_MouseMove(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			if(!this.Enabled) return;
 			if(e.Button==MouseButtons.None) return ;
@@ -289,7 +289,7 @@ namespace MQOString
 		}
 
 
-		private void Control_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
+		private void OpenGLControl_MouseWheel(object sender, System.Windows.Forms.MouseEventArgs e)
 		{
 			float percent = e.Delta * -0.001f;
 			cam.Zoom(1+percent);

@@ -24,7 +24,7 @@ namespace MQOString
 		private System.Windows.Forms.ToolStripMenuItem menuItem_Material;
 		private System.Windows.Forms.SaveFileDialog saveMQODialog;
 		private System.Windows.Forms.ToolStripMenuItem menuItemQuit;
-		private System.Windows.Forms.ToolStripMenuItem menuItemResetVeiw;
+		private System.Windows.Forms.ToolStripMenuItem menuItemResetView;
 		private System.Windows.Forms.ToolStripMenuItem menuItemCapture;
 		private System.Windows.Forms.SaveFileDialog saveImageDialog;
 		private System.Windows.Forms.ToolStripMenuItem menuItemBackColor;
@@ -65,7 +65,7 @@ namespace MQOString
 			this.menuItem_Text = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItem_Material = new System.Windows.Forms.ToolStripMenuItem();
 			this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-			this.menuItemResetVeiw = new System.Windows.Forms.ToolStripMenuItem();
+			this.menuItemResetView = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemBackColor = new System.Windows.Forms.ToolStripMenuItem();
 			this.menuItemWireFrame = new System.Windows.Forms.ToolStripMenuItem();
 			this.saveMQODialog = new System.Windows.Forms.SaveFileDialog();
@@ -113,7 +113,7 @@ namespace MQOString
 			this.menuItemSaveMQO.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.O)));
 			this.menuItemSaveMQO.Size = new System.Drawing.Size(267, 22);
 			this.menuItemSaveMQO.Text = "MQOファイルとして保存(&O)";
-			this.menuItemSaveMQO.Click += new System.EventHandler(this.menuItemSave_Click);
+			this.menuItemSaveMQO.Click += new System.EventHandler(this.menuItemSaveMQO_Click);
 			// 
 			// menuItemCapture
 			// 
@@ -134,7 +134,7 @@ namespace MQOString
 			this.menuItemSave.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.S)));
 			this.menuItemSave.Size = new System.Drawing.Size(267, 22);
 			this.menuItemSave.Text = "作業状態を保存(&S)";
-			this.menuItemSave.Click += new System.EventHandler(this.menuItemSave_Click_1);
+			this.menuItemSave.Click += new System.EventHandler(this.menuItemSave_Click);
 			// 
 			// menuItemLoad
 			// 
@@ -163,7 +163,7 @@ namespace MQOString
 				this.menuItem_Text,
 				this.menuItem_Material,
 				this.toolStripSeparator1,
-				this.menuItemResetVeiw,
+				this.menuItemResetView,
 				this.menuItemBackColor,
 				this.menuItemWireFrame});
 			this.menuItemIndexWindow.Name = "menuItemIndexWindow";
@@ -197,13 +197,13 @@ namespace MQOString
 			this.toolStripSeparator1.Name = "toolStripSeparator1";
 			this.toolStripSeparator1.Size = new System.Drawing.Size(252, 6);
 			// 
-			// menuItemResetVeiw
+			// menuItemResetView
 			// 
-			this.menuItemResetVeiw.Name = "menuItemResetVeiw";
-			this.menuItemResetVeiw.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.R)));
-			this.menuItemResetVeiw.Size = new System.Drawing.Size(255, 22);
-			this.menuItemResetVeiw.Text = "視点と光源の位置をリセット(&R)";
-			this.menuItemResetVeiw.Click += new System.EventHandler(this.menuItemResetView_Click);
+			this.menuItemResetView.Name = "menuItemResetView";
+			this.menuItemResetView.ShortcutKeys = ((System.Windows.Forms.Keys)((System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.R)));
+			this.menuItemResetView.Size = new System.Drawing.Size(255, 22);
+			this.menuItemResetView.Text = "視点と光源の位置をリセット(&R)";
+			this.menuItemResetView.Click += new System.EventHandler(this.menuItemResetView_Click);
 			// 
 			// menuItemBackColor
 			// 

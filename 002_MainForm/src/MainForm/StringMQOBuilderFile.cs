@@ -15,7 +15,7 @@ namespace MQOString
 		private static class FileIO
 		{
 			private const string DocumentHeaderNote = "String MQObject Builder Document";
-			private const string DocumentFromatVersion = "Format 1.0";
+			private const string DocumentFormatVersion = "Format 1.0";
 			private const string DocumentRegionBeginWord = "{";
 			private const string DocumentRegionEndWord = "}";
 
@@ -48,50 +48,50 @@ namespace MQOString
 
 			public static void Save(StringMQOBuilder form, string filePath)
 			{
-				StreamWriter sr = null;
+				StreamWriter sw = null;
 
 				try
 				{
-					sr = new StreamWriter(filePath, false, System.Text.Encoding.Default);
-					sr.WriteLine(DocumentHeaderNote);
-					sr.WriteLine(DocumentFromatVersion);
-					sr.WriteLine();
+					sw = new StreamWriter(filePath, false, System.Text.Encoding.Default);
+					sw.WriteLine(DocumentHeaderNote);
+					sw.WriteLine(DocumentFormatVersion);
+					sw.WriteLine();
 
 					// 表示設定
-					sr.WriteLine(DocumentRegion.View.ToString());
-					sr.WriteLine(DocumentRegionBeginWord);
+					sw.WriteLine(DocumentRegion.View.ToString());
+					sw.WriteLine(DocumentRegionBeginWord);
 					float[] bgColor = form.modelView.ClearColor;
-					sr.WriteLine("{0} {1} {2} {3}", ViewParams.BGColor.ToString(), bgColor[0], bgColor[1], bgColor[2]);
+					sw.WriteLine("{0} {1} {2} {3}", ViewParams.BGColor.ToString(), bgColor[0], bgColor[1], bgColor[2]);
 					float[] camPos = form.modelView.cam.position;
 					float[] camUp = form.modelView.cam.up;
-					sr.WriteLine("{0} {1} {2} {3}", ViewParams.CameraPosition.ToString(), camPos[0], camPos[1], camPos[2]);
-					sr.WriteLine("{0} {1} {2} {3}", ViewParams.CameraUp.ToString(), camUp[0], camUp[1], camUp[2]);
+					sw.WriteLine("{0} {1} {2} {3}", ViewParams.CameraPosition.ToString(), camPos[0], camPos[1], camPos[2]);
+					sw.WriteLine("{0} {1} {2} {3}", ViewParams.CameraUp.ToString(), camUp[0], camUp[1], camUp[2]);
 					float[] lightDir = form.modelView.light0.direction;
-					sr.WriteLine("{0} {1} {2} {3}", ViewParams.LightDirectoin.ToString(), lightDir[0], lightDir[1], lightDir[2]);
-					sr.WriteLine(DocumentRegionEndWord);
+					sw.WriteLine("{0} {1} {2} {3}", ViewParams.LightDirectoin.ToString(), lightDir[0], lightDir[1], lightDir[2]);
+					sw.WriteLine(DocumentRegionEndWord);
 
 					// マテリアル設定
-					sr.WriteLine(DocumentRegion.Material.ToString());
-					sr.WriteLine(DocumentRegionBeginWord);
-					StringMQOBuilder.FileIO.WriteLineMaterial(sr, form.material, form.material.name);
-					sr.WriteLine(DocumentRegionEndWord);
+					sw.WriteLine(DocumentRegion.Material.ToString());
+					sw.WriteLine(DocumentRegionBeginWord);
+					StringMQOBuilder.FileIO.WriteLineMaterial(sw, form.material, form.material.name);
+					sw.WriteLine(DocumentRegionEndWord);
 
 					// テキスト本文
-					sr.WriteLine(DocumentRegion.RTF.ToString());
-					sr.WriteLine(DocumentRegionBeginWord);
-					sr.Write(form.rtfText);
-					sr.WriteLine(DocumentRegionEndWord);
+					sw.WriteLine(DocumentRegion.RTF.ToString());
+					sw.WriteLine(DocumentRegionBeginWord);
+					sw.Write(form.rtfText);
+					sw.WriteLine(DocumentRegionEndWord);
 
 					// テキスト設定
-					sr.WriteLine(DocumentRegion.Layout);
-					sr.WriteLine(DocumentRegionBeginWord);
-					sr.WriteLine("{0} {1}", TextModelParams.Layout, form.layout);
-					sr.WriteLine("{0} {1}", TextModelParams.CharSpace, form.charSpace);
-					sr.WriteLine("{0} {1}", TextModelParams.LineSpace, form.lineSpace);
-					sr.WriteLine("{0} {1}", TextModelParams.Extrusion, form.extrusion);
-					sr.WriteLine("{0} {1}", TextModelParams.NumCueveSplit, form.numCurveSplit);
-					sr.WriteLine("{0} {1}", TextModelParams.Vertical, form.textVertical);
-					sr.WriteLine(DocumentRegionEndWord);
+					sw.WriteLine(DocumentRegion.Layout);
+					sw.WriteLine(DocumentRegionBeginWord);
+					sw.WriteLine("{0} {1}", TextModelParams.Layout, form.layout);
+					sw.WriteLine("{0} {1}", TextModelParams.CharSpace, form.charSpace);
+					sw.WriteLine("{0} {1}", TextModelParams.LineSpace, form.lineSpace);
+					sw.WriteLine("{0} {1}", TextModelParams.Extrusion, form.extrusion);
+					sw.WriteLine("{0} {1}", TextModelParams.NumCueveSplit, form.numCurveSplit);
+					sw.WriteLine("{0} {1}", TextModelParams.Vertical, form.textVertical);
+					sw.WriteLine(DocumentRegionEndWord);
 				}
 				catch (Exception e)
 				{
@@ -99,9 +99,9 @@ namespace MQOString
 				}
 				finally
 				{
-					if (sr != null)
+					if (sw != null)
 					{
-						sr.Close();
+						sw.Close();
 					}
 				}
 			}

@@ -56,7 +56,7 @@ namespace MQOString
 			}
 		}
 
-		public bool MenuMaterialCheched
+		public bool MenuMaterialChecked
 		{
 			get
 			{
@@ -213,7 +213,7 @@ namespace MQOString
 			this.mtb.Close();
 		}
 
-		private void menuItemSave_Click(object sender, EventArgs e)
+		private void menuItemSaveMQO_Click(object sender, EventArgs e)
 		{
 			if (this.saveMQODialog.ShowDialog() == DialogResult.OK)
 			{
@@ -278,10 +278,10 @@ namespace MQOString
 
 			if (this.backColorDialog.ShowDialog() == DialogResult.OK)
 			{
-				bgColor[0] = ((float)this.backColorDialog.Color.R) / 255f;
-				bgColor[1] = ((float)this.backColorDialog.Color.G) / 255f;
-				bgColor[2] = ((float)this.backColorDialog.Color.B) / 255f;
-				bgColor[3] = ((float)this.backColorDialog.Color.A) / 255f;
+				bgColor[0] = this.backColorDialog.Color.R / 255f;
+				bgColor[1] = this.backColorDialog.Color.G / 255f;
+				bgColor[2] = this.backColorDialog.Color.B / 255f;
+				bgColor[3] = this.backColorDialog.Color.A / 255f;
 
 				this.modelView.ClearColor = bgColor;
 			}
@@ -319,7 +319,7 @@ namespace MQOString
 			this.modelView.Draw();
 		}
 
-		private void menuItemSave_Click_1(object sender, EventArgs e)
+		private void menuItemSave_Click(object sender, EventArgs e)
 		{
 			if (this.saveFileDialog.ShowDialog() == DialogResult.OK)
 			{
@@ -414,7 +414,7 @@ namespace MQOString
 		/// <summary>
 		/// ディスプレイリストを再生成
 		/// </summary>
-		public void ReGenModelDisprayList()
+		public void ReGenModelDisplayList()
 		{
 			if (this.modelView.outlineFontModel != null)
 			{

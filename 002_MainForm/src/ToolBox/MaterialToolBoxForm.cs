@@ -106,7 +106,7 @@ namespace MQOString
 
 		private void MaterialToolBox_FormClosed(object sender, FormClosedEventArgs e)
 		{
-			this.owner.MenuMaterialCheched = false;
+			this.owner.MenuMaterialChecked = false;
 		}
 
 		#endregion
@@ -143,7 +143,7 @@ namespace MQOString
 		/// </summary>
 		private void RefreshModel()
 		{
-			this.owner.ReGenModelDisprayList();
+			this.owner.ReGenModelDisplayList();
 			this.owner.RefreshModelView();
 		}
 
