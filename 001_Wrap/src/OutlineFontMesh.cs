@@ -291,9 +291,9 @@ namespace GLSharp
 		}
 		
 		/// <summary>
-		/// Bs the spline.
+		/// Returns the value at t on the quadratic B-spline segment with the control values p1, p2 and p3.
 		/// </summary>
-		/// <returns>The spline.</returns>
+		/// <returns>The value at t.</returns>
 		/// <param name="p1">P1.</param>
 		/// <param name="p2">P2.</param>
 		/// <param name="p3">P3.</param>
@@ -307,9 +307,9 @@ namespace GLSharp
 		
 		
 		/// <summary>
-		/// Bs the spline.
+		/// Splits the quadratic B-spline from startPoint through points into splitNum lines for each segment.
 		/// </summary>
-		/// <returns>The spline.</returns>
+		/// <returns>The points of the lines.</returns>
 		/// <param name="startPoint">Start point.</param>
 		/// <param name="points">Points.</param>
 		/// <param name="splitNum">Split num.</param>

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace GLSharp
 {
     /// <summary>
-    /// Summary description for Tessellator.
+    /// Tessellates contours with the GLU tessellator into a mesh or a display list.
     /// </summary>
     public class Tessellator : IDisposable
     {
