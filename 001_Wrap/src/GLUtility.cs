@@ -302,14 +302,19 @@ namespace GLSharp
 			Marshal.Copy(bmpdata.Scan0, imageByteArray, 0, imageByteArray.Length); 
 			bmp.UnlockBits(bmpdata);
 			bmp.RotateFlip(RotateFlipType.Rotate180FlipX);
-			for (int i = 0; i < width * height; i++)
-			{
-				int j = i * 4;
-				byte blue = imageByteArray[j];
-				imageByteArray[j] = imageByteArray[j + 2];
-				imageByteArray[j + 2] = blue;
-			}
+			SwapRedAndBlue(imageByteArray, 4);
 			return imageByteArray;
+		}
+
+		/// <summary>画素ごとに赤と青を入れ替えます（BGR(A) と RGB(A) の変換）。</summary>
+		private static void SwapRedAndBlue(byte[] pixels, int pixelBytes)
+		{
+			for (int i = 0; i < pixels.Length; i += pixelBytes)
+			{
+				byte blue = pixels[i];
+				pixels[i] = pixels[i + 2];
+				pixels[i + 2] = blue;
+			}
 		}
 
         public Bitmap ToBitmap()
@@ -333,25 +338,7 @@ namespace GLSharp
 
             // Bitmapに変換する
             // データにはBGRでデータが入っている
-            byte blue;
-            if (format == TexPixelFormat.RGBA)
-            {
-                for (int i = 0; i < imageByteArray.Length; i += 4)
-                {
-                    blue = imageByteArray[i];
-                    imageByteArray[i] = imageByteArray[i + 2];
-                    imageByteArray[i + 2] = blue;
-                }
-            }
-            else if (format == TexPixelFormat.RGB)
-            {
-                for (int i = 0; i < imageByteArray.Length; i += 3)
-                {
-                    blue = imageByteArray[i];
-                    imageByteArray[i] = imageByteArray[i + 2];
-                    imageByteArray[i + 2] = blue;
-                }
-            }
+            SwapRedAndBlue(imageByteArray, pixelBytes);
 
             Bitmap bmp = new Bitmap(width, height);
             BitmapData bmpdata = null;
