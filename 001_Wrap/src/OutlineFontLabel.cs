@@ -79,9 +79,6 @@ namespace GLSharp
 			LineSpace = lineSpace;
 			this.layout = layout;
 
-			IntPtr hFont = font.ToHfont();
-			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
-
 			for (int i = 0; i < text.Length; i++)
 			{
 				try
@@ -93,8 +90,6 @@ namespace GLSharp
 					throw new Exception("ディスプレイリストの作成に失敗しました。: " + text[i] + " " + font.ToString(), ex);
 				}
 			}
-			WGL.wgl.SelectObject(hDC, oldFont);
-			WGL.wgl.DeleteObject(hFont);
 			LayOutText(this.layout);
 		}
 
@@ -143,9 +138,6 @@ namespace GLSharp
 			verticalText = font.GdiVerticalFont;
 			charList.Clear();
 
-			IntPtr hFont = font.ToHfont();
-			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
-
 			for (int i = 0; i < text.Length; i++)
 			{
 				try
@@ -157,8 +149,6 @@ namespace GLSharp
 					throw new Exception("ディスプレイリストの作成に失敗しました。: " + text[i] + " " + font.ToString(), ex);
 				}
 			}
-			WGL.wgl.SelectObject(hDC, oldFont);
-			WGL.wgl.DeleteObject(hFont);
 			LayOutText(layout);
 		}
 		/// <summary>
@@ -223,9 +213,6 @@ namespace GLSharp
 			text = text.Replace("\r", null);
 			text = text.Replace("\t", "    ");
 			this.text += text;
-			IntPtr hFont = font.ToHfont();
-			IntPtr oldFont = WGL.wgl.SelectObject(hDC, hFont);
-
 			for (int i = 0; i < text.Length; i++)
 			{
 				try
@@ -237,8 +224,6 @@ namespace GLSharp
 					throw new Exception("ディスプレイリストの作成に失敗しました。: " + text[i] + " " + font.ToString(), ex);
 				}
 			}
-			WGL.wgl.SelectObject(hDC, oldFont);
-			WGL.wgl.DeleteObject(hFont);
 			LayOutText(layout);
 		}
 
